@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using Aga.Controls.Tree;
-using Entities;
 using System.Xml;
 using System.Collections.ObjectModel;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Aga.Controls.Tree;
-using Entities;
 using System.Xml;
 
 namespace ManualDataImporter

@@ -1,21 +1,10 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Aga.Controls.Tree;
-using Entities;
-using StaticClasses;
-using DataAccess;
 using C1.Win.C1FlexGrid;
 using System.Xml;
-using IdeaAxControlsCommon;
 using IDEA;
-using IDEA.DatabaseFront.FdbBinding;
-using IDEA.DatabaseFront.FdbBinding2;
-using IDEA.DataAccess;
 using IDEA.Library;
-using IDEA.MsbDataAccess;
-using IDEA.OldEntities;
-using IDEA.Versioning;
 
 namespace ManualDataImporter
 {

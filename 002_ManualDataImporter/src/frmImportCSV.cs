@@ -8,11 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
-using EVVEREL.DataImport;
-using EVVEREL.Datasources.AS.Manual;
-using EVVEREL.Enumerable;
-using Library.Common.FindLib;
-using Library.Common.TimeSeries;
 
 namespace ManualDataImporter
 {

@@ -10,8 +10,6 @@ using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
 using IDEA;
-using IDEA.Const;
-using IDEA.Enums;
 
 namespace ManualDataImporter
 {

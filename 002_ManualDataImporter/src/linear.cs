@@ -4,8 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
-using C2.Core;
-using C2;
 
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
