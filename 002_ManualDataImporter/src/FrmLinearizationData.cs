@@ -153,18 +153,18 @@ namespace ManualDataImporter
 				this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
 				Linearizator.Linearize(
-					primary: _PrimaryRegistration,
-					secondary: LisSecondaryReg.SelectedItem as CRegistration,
-					target: RadTargetIsPrimaryReg.Checked ? _PrimaryRegistration : LisTargetReg.SelectedItem as CRegistration,
-					defaultValueType: this._Application.ValueTypeColl.DefaultValue,
-					errorValueType: this._Application.ValueTypeColl.ErrorValueType,
-					datetimeStart: RadDateStartByPrimaryReg.Checked ? _PrimaryRegistration.ActiveFrom : TexDateStartByManual.Value,
+					primaryReg: _PrimaryRegistration,
+					secondaryReg: LisSecondaryReg.SelectedItem as CRegistration,
+					targetReg: RadTargetIsPrimaryReg.Checked ? _PrimaryRegistration : LisTargetReg.SelectedItem as CRegistration,
+					validValueType: this._Application.ValueTypeColl.DefaultValue,
+					invalidValueType: this._Application.ValueTypeColl.ErrorValueType,
+					dateStart: RadDateStartByPrimaryReg.Checked ? _PrimaryRegistration.ActiveFrom : TexDateStartByManual.Value,
 					interval: (int)TexInterval.Value,
 					insertBefore: (int)TexInsertBefore.Value,
 					addAfter: (int)TexAddAfter.Value,
 					validCount: (int)TexValidCount.Value,
 					errorCode: ((CDataErrorCode)LisErrorCode.SelectedItem).Id,
-					dataFlag: (LisDataFlag.SelectedItem as CDataFlag)?.Abbrev
+					flag: (LisDataFlag.SelectedItem as CDataFlag)?.Abbrev
 					);
 
 				return true;
