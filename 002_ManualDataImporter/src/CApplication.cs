@@ -497,13 +497,14 @@ namespace ManualDataImporter {
 			frm.Text = "Export do ISKO2";
 			frm.Height = 55;
 			
-			object[] par = new object[] { frm, setting };
+			object[] par = new object[] { frm, setting, null };
 			// The export runs on a pool thread while ShowDialog blocks here; the worker closes the
-			// dialog with prg.End in its finally.
+			// dialog with prg.End in its finally and leaves its error in par[2].
 			ThreadPool.QueueUserWorkItem (ExportToISKO2Thread, par);
 			
 			frm.ShowDialog ();
 			frm.Dispose ();
+			if (par[2] != null) throw (Exception) par[2];
 		}
 
 
@@ -591,7 +592,7 @@ namespace ManualDataImporter {
 				return;
 			} catch (Exception ex) {
 				// Chyba v databázi, nelze pokračovat.
-				throw ex;
+				par[2] = ex;
 			} finally {
 				if (prg != null)
 					prg.End ();
@@ -659,11 +660,12 @@ namespace ManualDataImporter {
 			frm.Text = "Export v univerzálním tvaru";
 			frm.Height = 55;
 			
-			object[] par = new object[] { frm, setting };
+			object[] par = new object[] { frm, setting, null };
 			ThreadPool.QueueUserWorkItem (ExportToAllThread, par);
 			
 			frm.ShowDialog ();
 			frm.Dispose ();
+			if (par[2] != null) throw (Exception) par[2];
 		}
 
 
@@ -718,6 +720,7 @@ namespace ManualDataImporter {
 						foreach (DataRow row in rowDataTable.Rows)
 							resultDataTable.Rows.Add (row.ItemArray);
 					}
+					prg.StepTo (i);
 				}
 				
 				switch (setting.ExportFileType) {
@@ -737,7 +740,7 @@ namespace ManualDataImporter {
 				return;
 			} catch (Exception ex) {
 				// Chyba v databázi, nelze pokračovat.
-				throw ex;
+				par[2] = ex;
 			} finally {
 				if (prg != null)
 					prg.End ();
