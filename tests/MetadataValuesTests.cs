@@ -137,6 +137,9 @@ namespace ManualDataImporter.Tests
 
 			CApplication app = Open(dir);
 			CValues values = Reg(app, 1).Values;
+			// First/LastTimeStamp load the cache themselves (the linearization asks them first).
+			Assert.Equal(T0, values.FirstTimeStamp);
+			Assert.Equal(T0.AddHours(3), Reg(Open(dir), 1).Values.LastTimeStamp);
 			Assert.True(values.GetIsAnyRows());
 			Assert.False(Reg(app, 2).Values.GetIsAnyRows());
 			Assert.Equal(new[] { T0, T0.AddHours(1), T0.AddHours(2), T0.AddHours(3) }, values.DataTable.Rows.Cast<DataRow>().Select(r => (DateTime)r["time_stamp"]));
@@ -147,8 +150,6 @@ namespace ManualDataImporter.Tests
 			Assert.Equal("REC", row["flags"]);
 			Assert.Equal(true, row["changed"]);
 			Assert.Equal(false, row["exported"]);
-			Assert.Equal(T0, values.FirstTimeStamp);
-			Assert.Equal(T0.AddHours(3), values.LastTimeStamp);
 		}
 
 		[Fact]

@@ -537,9 +537,8 @@ namespace ManualDataImporter {
 		/// </summary>
 		public DateTime? LastTimeStamp {
 			get {
-				// Compute gives DBNull on an empty table, turned into null; a cache never loaded
-				// throws.
-				object lastTimeStamp = m_DataTable.Compute("max(time_stamp)", string.Empty);
+				// Compute gives DBNull on an empty table, turned into null.
+				object lastTimeStamp = DataTable.Compute("max(time_stamp)", string.Empty);
 				if (lastTimeStamp == DBNull.Value) return null;
 				return (DateTime?)lastTimeStamp;
 			}
@@ -551,7 +550,7 @@ namespace ManualDataImporter {
 		/// </summary>
 		public DateTime? FirstTimeStamp {
 			get {
-				object firstTimeStamp = m_DataTable.Compute("min(time_stamp)", string.Empty);
+				object firstTimeStamp = DataTable.Compute("min(time_stamp)", string.Empty);
 				if (firstTimeStamp == DBNull.Value) return null;
 				return (DateTime?)firstTimeStamp;
 			}
