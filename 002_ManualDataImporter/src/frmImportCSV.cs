@@ -867,9 +867,9 @@ namespace ManualDataImporter
 		{
 			//------------------------- kontrola
 			string error = string.Empty;
-			// In AsTextFile mode the timestamp is assembled from part columns, and a part may be
+			// In Separate mode the timestamp is assembled from part columns, and a part may be
 			// missing only if its completion is enabled in the rules.
-			if( _ImportRules.DateTranslateRule.DateFormat == DateFormatEnum.AsTextFile )
+			if( _ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.Separate )
 			{
 				if( m_YearCol == null && !_ImportRules.DateTranslateRule.IsYearCompletion )
 				{
@@ -881,7 +881,7 @@ namespace ManualDataImporter
 					error = "Není přiřazen sloupec MĚSÍC, nebo není nastaveno nahrazení chybějícího měsíce.";
 				}
 
-				if( m_DayCol == null && !_ImportRules.DateTranslateRule.IsMonthCompletion )
+				if( m_DayCol == null && !_ImportRules.DateTranslateRule.IsDayCompletion )
 				{
 					error = "Není přiřazen sloupec DEN.";
 				}
@@ -932,7 +932,7 @@ namespace ManualDataImporter
 					{
 						int idValueType = m_ValueTypeColl.DefaultValue.Id;
 						int idValueTypeError = m_ValueTypeColl.ErrorValueType.Id;
-						if( _ImportRules.DateTranslateRule.DateFormat == DateFormatEnum.AsTextFile )
+						if( _ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.Separate )
 						{
 							// A part column that is not assigned is passed as an empty string. A
 							// cell that does not hold a string, such as a numeric Excel cell, is

@@ -159,7 +159,7 @@ namespace ManualDataImporter
             _Application = application;
             _DataErrorCodeColl = _Application.DataErrorCodeColl;
             // An undefined date format falls back to DMR before any date is translated.
-            if (_ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.NotDefined)
+            if (_ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.Separate)
                 _ImportRules.DateTranslateRule.DateFormat = DateTranslateRule.DateFormatEnum.DMR;
             texFilename.Text = _ImportRules.LastImportedFile;
             // Registration lookup depends on cheOnlyVirtual, so a change must rebuild highlighting

@@ -639,7 +639,7 @@ namespace ManualDataImporter
 			m_DataErrorCodeColl = _Application.DataErrorCodeColl;
 			
 			// Formát data ...
-			if(_ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.Unspecified)
+			if(_ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.Separate)
 			{
 				// Falls back to a concrete format so date translation never runs with an
 				// unspecified one.
@@ -1430,7 +1430,7 @@ namespace ManualDataImporter
                                         lisXLS.SetCellStyle(row.Index, colIndex, lisXLS.Styles["MISSING_REGISTRATION"]);
 
 										// Statistika
-										_RescanStatistic.AddMissingRegistration();
+										_RescanStatistic.AddMissingRegistrationForFlag();
 									}
 								}
 							}
