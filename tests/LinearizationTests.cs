@@ -7,30 +7,16 @@ using Xunit;
 
 namespace ManualDataImporter.Tests
 {
-	public class LinearizationTests : IDisposable
+	public class LinearizationTests : ExampleData
 	{
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "mdi-" + Guid.NewGuid().ToString("N"));
+		readonly string m_Dir;
 
 		public LinearizationTests()
 		{
-			Directory.CreateDirectory(m_Dir);
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "example.mat"), Path.Combine(m_Dir, "example.mat"));
+			m_Dir = NewDataDirectory();
 		}
 
-		public void Dispose()
-		{
-			Directory.Delete(m_Dir, true);
-		}
-
-		CApplication Open()
-		{
-			CApplication app = new CApplication();
-			app.DataDirectory = m_Dir;
-			app.Metadata = "example";
-			return app;
-		}
-
-		static CRegistration Reg(CApplication app, int id) => app.GetRegistrationColl().Cast<CRegistration>().Single(r => r.Id == id);
+		CApplication Open() => Open(m_Dir);
 
 		static DateTime D(int day, int hour = 0, int minute = 0) => new DateTime(2021, 6, day, hour, minute, 0);
 

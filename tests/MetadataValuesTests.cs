@@ -15,39 +15,8 @@ using Xunit;
 
 namespace ManualDataImporter.Tests
 {
-	public class MetadataValuesTests : IDisposable
+	public class MetadataValuesTests : ExampleData
 	{
-		static readonly string Example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "example.mat");
-
-		readonly System.Collections.Generic.List<string> m_Directories = new System.Collections.Generic.List<string>();
-
-		public void Dispose()
-		{
-			foreach (string dir in m_Directories)
-				Directory.Delete(dir, true);
-		}
-
-		// A new data directory holding the given metadata file as "example.mat".
-		string NewDataDirectory(byte[] metadata = null)
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "mdi-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			m_Directories.Add(dir);
-			File.WriteAllBytes(Path.Combine(dir, "example.mat"), metadata ?? File.ReadAllBytes(Example));
-			return dir;
-		}
-
-		// Opens the metadata the way the program does: data directory, then the metadata name.
-		static CApplication Open(string dir)
-		{
-			CApplication app = new CApplication();
-			app.DataDirectory = dir;
-			app.Metadata = "example";
-			return app;
-		}
-
-		static CRegistration Reg(CApplication app, int id) => app.GetRegistrationColl().Cast<CRegistration>().Single(r => r.Id == id);
-
 		static readonly DateTime T0 = new DateTime(2024, 3, 1, 10, 0, 0);
 
 		// Registration 1 gets four hourly values from T0 (saved), registration 10 one value.
