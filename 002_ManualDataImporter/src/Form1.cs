@@ -644,7 +644,19 @@ namespace ManualDataImporter
                     {
                         // flags_int is a display column. It is added to the registration's table
                         // once and refilled on every show, so it matches the current flags text.
+                        // Removed rows are skipped, and a stored row stays unchanged, so only the
+                        // user's changes count as unsaved data.
+                        if (row.RowState == DataRowState.Deleted)
+                        {
+                            continue;
+                        }
+
+                        DataRowState rowState = row.RowState;
                         row["flags_int"] = _Application.DataFlagColl.GetFlagsAsInts(Convert.ToString(row["flags"]));
+                        if (rowState == DataRowState.Unchanged)
+                        {
+                            row.AcceptChanges();
+                        }
                     }
 
                     // The column setup below looks columns up by name. A missing column yields

@@ -274,6 +274,7 @@ namespace ManualDataImporter
 			this.radBeginByLastMonth.Size = new System.Drawing.Size(346, 16);
 			this.radBeginByLastMonth.TabIndex = 3;
 			this.radBeginByLastMonth.Text = "Podle prvního dne předchozího &měsíce";
+			this.radBeginByLastMonth.CheckedChanged += new System.EventHandler(this.radBeginByLastTimestamp_CheckedChanged);
 			// 
 			// datBegin
 			// 
@@ -311,6 +312,7 @@ namespace ManualDataImporter
 			this.radEndByLastMonth.Size = new System.Drawing.Size(346, 16);
 			this.radEndByLastMonth.TabIndex = 5;
 			this.radEndByLastMonth.Text = "Podle posledního dne předchozího &měsíce";
+			this.radEndByLastMonth.CheckedChanged += new System.EventHandler(this.radEndByToday_CheckedChanged);
 			// 
 			// texValueCount
 			// 

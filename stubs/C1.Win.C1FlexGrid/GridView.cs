@@ -153,6 +153,15 @@ namespace C1.Win.C1FlexGrid
 			Owner.FitLastCol();
 		}
 
+		/// <summary>A right click leaves the cursor and the selection as they are, for the context menu.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (e.Button != MouseButtons.Right)
+			{
+				base.OnMouseDown(e);
+			}
+		}
+
 		/// <summary>The grid's ContextMenu opens on a right click (Mono would also open it on Alt).</summary>
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
