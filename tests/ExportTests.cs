@@ -14,20 +14,18 @@ namespace ManualDataImporter.Tests
 {
 	// The export and delete dialogs are run as Form1 runs them (modal, then the setting goes to
 	// CApplication); the test acts on their controls from the dialog's own message loop.
-	public class ExportTests : IDisposable
+	public class ExportTests : ExampleData
 	{
 		static readonly DateTime T0 = new DateTime(2024, 3, 1, 10, 0, 0);
-		readonly string m_Dir = Path.Combine(Path.GetTempPath(), "mdi-" + Guid.NewGuid().ToString("N"));
-		readonly CApplication m_App = new CApplication();
+		readonly string m_Dir;
+		readonly CApplication m_App;
 
 		// Registration 1: two valid values, a valid -5009, the error code -5009 and an unknown
 		// error value -7; registration 10: one value. All saved.
 		public ExportTests()
 		{
-			Directory.CreateDirectory(m_Dir);
-			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "example.mat"), Path.Combine(m_Dir, "example.mat"));
-			m_App.DataDirectory = m_Dir;
-			m_App.Metadata = "example";
+			m_Dir = NewDataDirectory();
+			m_App = Open(m_Dir);
 			CValueTypeColl types = m_App.ValueTypeColl;
 			CValues values = Reg(1).Values;
 			values.DataTable.Clear();
@@ -40,9 +38,7 @@ namespace ManualDataImporter.Tests
 			m_App.SaveAllData();
 		}
 
-		public void Dispose() => Directory.Delete(m_Dir, true);
-
-		CRegistration Reg(int id) => m_App.GetRegistrationColl().Cast<CRegistration>().Single(r => r.Id == id);
+		CRegistration Reg(int id) => Reg(m_App, id);
 
 		static Form Top => Application.OpenForms.Cast<Form>().Last(f => f.Visible);
 
