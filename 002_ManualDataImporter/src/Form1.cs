@@ -937,7 +937,7 @@ namespace ManualDataImporter
                 }
                 catch (Exception exception)
                 {
-                    MessageBox.Show(this, exception.Message, @"Export do ISKO2", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(this, exception.Message, @"Export v univerzálním tvaru", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
                 Cursor = Cursors.Default;
