@@ -75,14 +75,14 @@ namespace ManualDataImporter
 		public DateTime Translate(string value) { return this.Translate(value,this.m_DateFormat); }
 
 		/// <summary>
-		/// Composes the parts as "year.month.day hour:minute:second" and parses them in RMD order,
-		/// so the parts land in year, month, day positions whatever DateFormat is set. Each
-		/// argument must be non-null because Trim is called on it.
+		/// Composes the parts as "year.month.day_hour:minute:second" and parses them in RMD order,
+		/// so the parts land in year, month, day positions whatever DateFormat is set; an empty
+		/// part keeps its place. Each argument must be non-null because Trim is called on it.
 		/// </summary>
 		public DateTime Translate(string year, string month, string day, string hour, string minute, string second) {
 			// Date ignoruje 0 před jednomístnými údaji
 			return this.Translate(
-				string.Format("{0}.{1}.{2} {3}:{4}:{5}", year.Trim(), month.Trim(), day.Trim(), hour.Trim(), minute.Trim().Trim(), second.Trim()), DateFormatEnum.RMD);
+				string.Format("{0}.{1}.{2}_{3}:{4}:{5}", year.Trim(), month.Trim(), day.Trim(), hour.Trim(), minute.Trim().Trim(), second.Trim()), DateFormatEnum.RMD);
 		}
 		
 		#region Properties

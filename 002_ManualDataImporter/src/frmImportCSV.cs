@@ -495,9 +495,8 @@ namespace ManualDataImporter
 					int colCount = 0;
 					while( line != null )
 					{
-						// A line is split only when its character count exceeds the widest column
-						// count so far. An empty line is therefore never added as a row.
-						if( line.Length > colCount )
+						// An empty line is never added as a row.
+						if( line.Length > 0 )
 						{
 							string[] items = line.Split( new char[] { ';' } );
 							if( items.Length > colCount )

@@ -1313,13 +1313,13 @@ namespace ManualDataImporter
 
 		private void ShowValueSubstituteRuleColl()
 		{
-			// Both choice lists are filled only when column names were passed, although their
-			// entries come from the application. Without column names both cells offer no choices.
+			// Both choice lists come from the application's registrations, so the column import,
+			// which passes no column names, offers them too.
 			string componentColl = string.Empty;
 
-			if (_ColumnNames != null)
+			if (_Application != null)
 			{
-				_ColumnNames.Sort();
+				_ColumnNames?.Sort();
 				componentColl = "|";
 
 				foreach (string item in _Application.GetComponentAbbrevColl().Values)
@@ -1330,9 +1330,9 @@ namespace ManualDataImporter
 
 			string methodColl = string.Empty;
 
-			if (_ColumnNames != null)
+			if (_Application != null)
 			{
-				_ColumnNames.Sort();
+				_ColumnNames?.Sort();
 				methodColl = "|";
 
 				foreach (string item in _Application.GetMeasMethodAbbrevColl().Values)
