@@ -151,6 +151,23 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		public override ContextMenu ContextMenu { get; set; }
 
+		/// <summary>The ContextMenu's shortcuts (e.g. Ctrl+D) work while the grid has the focus.</summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (ContextMenu != null)
+			{
+				foreach (MenuItem item in ContextMenu.MenuItems)
+				{
+					if (item.Enabled && item.Shortcut != Shortcut.None && (Keys)item.Shortcut == keyData)
+					{
+						item.PerformClick();
+						return true;
+					}
+				}
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
 		/// <summary>False suspends painting and layout until it is set back to true.</summary>
 		public bool Redraw
 		{
