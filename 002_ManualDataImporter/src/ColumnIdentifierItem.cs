@@ -36,7 +36,7 @@ namespace ManualDataImporter
 
 		public void Load(System.Xml.XmlNode sourceNode) {
 			if (sourceNode != null)
-				this._ColumnName = sourceNode.Attributes[xmlAttrColumnName].Value;
+				this.ColumnName = sourceNode.Attributes[xmlAttrColumnName].Value;
 		}
 		
 		public void Save(System.Xml.XmlNode targetNode) {

@@ -206,7 +206,7 @@ namespace ManualDataImporter
             this.labIgnored.TabIndex = 11;
             this.labIgnored.Text = "Ignorováno";
             this.labIgnored.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.toolTip1.SetToolTip(this.labIgnored, "Pro registraci nejsou povoleny flagy");
+            this.toolTip1.SetToolTip(this.labIgnored, "Ignorovaná hodnota, neimportuje se");
             // 
             // labRegFlag
             // 

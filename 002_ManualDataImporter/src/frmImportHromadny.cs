@@ -425,9 +425,9 @@ namespace ManualDataImporter
             foreach (Column column in lisXLS.Cols)
             {
                 string head = Convert.ToString(lisXLS.Rows[rowHeader][column.Index]).Trim().ToUpper();
-                // The header is trimmed and upper-cased before an ordinal comparison, so a
-                // configured column name containing lower-case letters never matches. The same
-                // applies to the other identifier columns.
+                // The header is trimmed and upper-cased before an ordinal comparison with the
+                // configured column name, which is kept upper case. The same applies to the other
+                // identifier columns.
                 if (head == _ImportRules.ColumnIdentifierColl["parallelOrderIdentifier"].ColumnName)
                 {
                     _ParallelOrderCol = column;

@@ -319,7 +319,7 @@ namespace ManualDataImporter
             this.labIgnored.TabIndex = 12;
             this.labIgnored.Text = "Ignorováno";
             this.labIgnored.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.toolTip1.SetToolTip(this.labIgnored, "Neznámá data");
+            this.toolTip1.SetToolTip(this.labIgnored, "Ignorovaná hodnota, neimportuje se");
             // 
             // labSubstitutedValue
             // 
@@ -934,9 +934,9 @@ namespace ManualDataImporter
 
             foreach (C1.Win.C1FlexGrid.Column col in lisXLS.Cols)
 			{
-				// Headers are trimmed and upper-cased before an exact comparison, so only an
-				// upper-case identifier name in the rules can match. Only the first matching
-				// column is used.
+				// Headers are trimmed and upper-cased before an exact comparison with the
+				// identifier name, which is kept upper case. Only the first matching column is
+				// used.
 				if (Convert.ToString(lisXLS.Rows[fixedRow][col.Index]).Trim().ToUpper()
 					== _ImportRules.ColumnIdentifierColl["flagAllIdentifier"].ColumnName)
 				{
@@ -1078,7 +1078,7 @@ namespace ManualDataImporter
 						// Statistika
 						_RescanStatistic.AddMethod();
 					}
-					else
+					else if (m_ComponentColColl.ContainsKey(col.Index) || m_ComponentFlagColColl.ContainsKey(col.Index))
 					{
 						// Statistika
 						_RescanStatistic.AddMissingMethod();
@@ -1157,10 +1157,10 @@ namespace ManualDataImporter
 
                 foreach (C1.Win.C1FlexGrid.Row row in lisXLS.Rows)
 				{
-					// The index test must come first. UserData is set by Rescan only for rows from
-					// 1 up, so row 0 would fail the cast to bool. Blank rows are skipped so they
-					// do not count as missing programmes.
-					if (row.Index > 1 && !(bool)row.UserData)
+					// The index test comes first and skips the header and method rows 1 and 2; row 0
+					// would also fail the cast to bool. Blank rows are skipped so they do not count
+					// as missing programmes.
+					if (row.Index > 2 && !(bool)row.UserData)
 					{
 						string value = Convert.ToString(row[m_MeasPrgCol.Index]); 
 						// The cell text is looked up as it stands, without trimming, unlike the

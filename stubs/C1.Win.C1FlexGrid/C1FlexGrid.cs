@@ -151,6 +151,19 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		public override ContextMenu ContextMenu { get; set; }
 
+		/// <summary>The ContextMenu's shortcuts (e.g. Ctrl+C) work while the grid has the focus.</summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			MenuItem item = ContextMenu == null ? null : ContextMenu.MenuItems.Cast<MenuItem>().FirstOrDefault(i => i.Enabled && i.Shortcut != Shortcut.None && (Keys)i.Shortcut == keyData);
+			if (item != null)
+			{
+				item.PerformClick();
+				return true;
+			}
+
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
 		/// <summary>False suspends painting and layout until it is set back to true.</summary>
 		public bool Redraw
 		{
