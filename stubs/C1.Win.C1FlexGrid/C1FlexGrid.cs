@@ -151,20 +151,16 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		public override ContextMenu ContextMenu { get; set; }
 
-		/// <summary>The ContextMenu's shortcuts (e.g. Ctrl+D) work while the grid has the focus.</summary>
+		/// <summary>The ContextMenu's shortcuts (e.g. Ctrl+C, Ctrl+D) work while the grid has the focus.</summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			if (ContextMenu != null)
+			MenuItem item = ContextMenu == null ? null : ContextMenu.MenuItems.Cast<MenuItem>().FirstOrDefault(i => i.Enabled && i.Shortcut != Shortcut.None && (Keys)i.Shortcut == keyData);
+			if (item != null)
 			{
-				foreach (MenuItem item in ContextMenu.MenuItems)
-				{
-					if (item.Enabled && item.Shortcut != Shortcut.None && (Keys)item.Shortcut == keyData)
-					{
-						item.PerformClick();
-						return true;
-					}
-				}
+				item.PerformClick();
+				return true;
 			}
+
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
