@@ -69,9 +69,12 @@ namespace ManualDataImporter.Tests
 			Assert.Equal(-5009, Translate(" "));
 			Assert.Equal(9, type);
 			Assert.False(ignored);
+			// An ignored missing value needs no replacement code.
 			coll.MissingValueBehavior = ValueTranslateRuleColl.MissingValueBehaviorEnum.IgnoreValue;
+			coll.MissingReplaceValue = null;
 			Translate("");
 			Assert.True(ignored);
+			coll.MissingReplaceValue = codes[-5009];
 			coll.ErrorConvertBehavior = ValueTranslateRuleColl.ErrorConvertBehaviorEnum.ThrowError;
 			Assert.Equal("Položku 'x' se nepodařilo převést na numerickou hodnotu.", Assert.Throws<Exception>(() => Translate("x")).Message);
 

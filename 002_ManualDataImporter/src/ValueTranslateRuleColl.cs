@@ -95,9 +95,10 @@ namespace ManualDataImporter
 			{
 				// Konverze hodnoty z string na numerickou hodnotu
 				if ((value == null) || (value.Trim().Length == 0)) {
-					convertedValue = m_MissingReplaceValue.Id;
 					valueType = errorValueTypeId;
 					if (this._MissingValueBehavior == MissingValueBehaviorEnum.IgnoreValue) ignoredValue = true;
+					// An ignored value needs no replacement code.
+					convertedValue = ignoredValue ? 0 : m_MissingReplaceValue.Id;
 				}
 				else {
 					// Commas become dots and quotes are removed, then the text is parsed with an
