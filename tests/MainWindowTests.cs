@@ -288,6 +288,30 @@ namespace ManualDataImporter.Tests
 		}
 
 		[Fact]
+		public void ColumnImportGoesIntoTheSelectedRegistration()
+		{
+			Store(1, 2);
+			Form1 form = Start(1);
+			// The table frmImportCSV hands to Form1's OnDataImport handler: two stored times and a new one.
+			DataTable imported = new DataTable();
+			imported.Columns.Add("time_stamp", typeof(DateTime));
+			imported.Columns.Add("id_value_type", typeof(int));
+			imported.Columns.Add("data", typeof(double));
+			imported.Columns.Add("flags", typeof(string));
+			imported.Rows.Add(T0, 0, 5.0, "");
+			imported.Rows.Add(T0.AddHours(1), 0, 5.0, "");
+			imported.Rows.Add(T0.AddHours(5), 0, 6.0, "");
+			System.Text.StringBuilder log = new System.Text.StringBuilder();
+
+			// The first existing row asks; No keeps the stored values and asks no more.
+			Answer(DialogResult.No);
+			Call(form, "FormImportCSV_OnDataImport", null, imported, false, log);
+
+			Assert.Equal(new[] { 1.0, 2.0, 6.0 }, Table(form).Rows.Cast<DataRow>().OrderBy(row => (DateTime)row["time_stamp"]).Select(row => (double)row["data"]));
+			Assert.Equal(2, log.ToString().Split(new[] { "již existuje" }, StringSplitOptions.None).Length - 1);
+		}
+
+		[Fact]
 		public void RemovedAndEditedRowsAreSavedAndShownAfterRestart()
 		{
 			Store(1, 2, 3, 4);
