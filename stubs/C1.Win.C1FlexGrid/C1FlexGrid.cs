@@ -16,6 +16,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using NPOI.SS.UserModel;
 
@@ -872,6 +873,8 @@ namespace C1.Win.C1FlexGrid
 					viewCols[frozen - 1].Frozen = true;
 				}
 
+				PlaceFrozenCols();
+
 				m_View.ColumnHeadersVisible = HeaderRows > 0;
 				// Mono draws no text in a row lower than the font needs.
 				m_View.RowTemplate.Height = Math.Max(Math.Max(Rows.DefaultSize, Rows.MinSize), Font.Height + 6);
@@ -890,6 +893,28 @@ namespace C1.Win.C1FlexGrid
 			}
 
 			FitLastCol();
+		}
+
+		/// <summary>
+		/// Mono's DataGridView draws no frozen columns: it shows the columns from its first scrolled
+		/// display position on. The frozen columns are put at that position, after the ones scrolled out.
+		/// </summary>
+		internal void PlaceFrozenCols()
+		{
+			FieldInfo firstShown = typeof(DataGridView).GetField("first_col_index", BindingFlags.NonPublic | BindingFlags.Instance);
+			int count = m_View.ColumnCount;
+			int frozen = Math.Min(Cols.Fixed + Cols.Frozen, count);
+			if (firstShown == null || frozen == 0)
+			{
+				return;
+			}
+
+			int scrolled = Math.Min((int)firstShown.GetValue(m_View), count - frozen);
+			foreach (int index in Enumerable.Range(frozen, scrolled).Concat(Enumerable.Range(0, frozen)).Concat(Enumerable.Range(frozen + scrolled, count - frozen - scrolled)))
+			{
+				// Each column set to the count goes last.
+				m_View.Columns[index].DisplayIndex = count;
+			}
 		}
 
 		/// <summary>ExtendLastCol: the last visible column is widened to the right edge.</summary>

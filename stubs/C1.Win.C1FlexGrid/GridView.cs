@@ -147,6 +147,15 @@ namespace C1.Win.C1FlexGrid
 			e.Handled = true;
 		}
 
+		protected override void OnScroll(ScrollEventArgs e)
+		{
+			base.OnScroll(e);
+			if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll)
+			{
+				Owner.PlaceFrozenCols();
+			}
+		}
+
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged(e);
@@ -159,6 +168,11 @@ namespace C1.Win.C1FlexGrid
 			if (e.Button != MouseButtons.Right)
 			{
 				base.OnMouseDown(e);
+				// One range only: a Ctrl+click (which Mono adds to the selection) selects as a plain click.
+				if ((ModifierKeys & Keys.Control) != 0 && HitTest(e.X, e.Y).Type == DataGridViewHitTestType.Cell)
+				{
+					Owner.Select(Owner.Row, Owner.Col, Owner.Row, Owner.Col, false);
+				}
 			}
 		}
 
@@ -328,7 +342,12 @@ namespace C1.Win.C1FlexGrid
 				return true;
 			}
 
+			// A grid that hands a combo editor its keys keeps the focus and the editor its caret, also
+			// when the text is refused (Mono then focuses the editor, which loses the keys once it closes).
 			bool focused = ContainsFocus;
+			bool gridFocused = Focused;
+			ComboBox combo = EditingControl as ComboBox;
+			int start = combo != null ? combo.SelectionStart : 0, length = combo != null ? combo.SelectionLength : 0;
 			Owner.Discarding = !commit;
 			try
 			{
@@ -342,9 +361,14 @@ namespace C1.Win.C1FlexGrid
 			finally
 			{
 				Owner.Discarding = false;
-				if (focused && !IsCurrentCellInEditMode)
+				if (gridFocused || focused && !IsCurrentCellInEditMode)
 				{
 					Focus();
+				}
+
+				if (gridFocused && IsCurrentCellInEditMode && combo != null)
+				{
+					combo.Select(start, length);
 				}
 			}
 		}
