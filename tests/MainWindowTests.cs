@@ -185,6 +185,21 @@ namespace ManualDataImporter.Tests
 		}
 
 		[Fact]
+		public void EmptiedRangeOverTypeAndValueGetsTheErrorCode()
+		{
+			Store(1, 2);
+			Form1 form = Start();
+			C1FlexGrid grid = Grid(form);
+			int error = App(form).ValueTypeColl.ErrorValueType.Id;
+
+			// The cursor on the value of row 1, the range's other corner in the value type of row 2.
+			grid.Select(1, grid.Cols["data"].Index, 2, grid.Cols["id_value_type"].Index, true);
+			Type(form, "");
+			Assert.Equal(new object[] { -5009.0, error, -5009.0, error },
+				new[] { Cell(form, 1, "data"), Cell(form, 1, "id_value_type"), Cell(form, 2, "data"), Cell(form, 2, "id_value_type") });
+		}
+
+		[Fact]
 		public void FlagsButtonWritesTheTickedFlags()
 		{
 			Store(1, 2, 3);

@@ -310,7 +310,7 @@ namespace ManualDataImporter
             object value = lisValues.GetData(e.Row, e.Col);
             var isErrorValueType = false;
             int errorValueTypeId = 0;
-            if (_Application != null && lisValues.ColSel == lisValues.Cols["data"].Index)
+            if (_Application != null && e.Col == lisValues.Cols["data"].Index)
             {
                 try
                 {
@@ -863,6 +863,8 @@ namespace ManualDataImporter
 
                     Cursor = Cursors.Default;
                 }
+
+                formDeleteData.Dispose();
             }
             else
             {
@@ -901,6 +903,7 @@ namespace ManualDataImporter
 
                     Cursor = Cursors.Default;
                 }
+                formExportToIsko2.Dispose();
                 // The grid is rebuilt from the selected registration whether or not the export
                 // dialog was confirmed.
                 ShowRegistration(lisMeasuringProgramColl.SelectedNode?.Tag as CRegistration);
@@ -942,6 +945,7 @@ namespace ManualDataImporter
 
                 Cursor = Cursors.Default;
             }
+            formExportToAll.Dispose();
             ShowRegistration(lisMeasuringProgramColl.SelectedNode?.Tag as CRegistration);
         }
 
@@ -992,6 +996,7 @@ namespace ManualDataImporter
 
             // The memento is kept even after Cancel, so the dialog reopens with the last inputs.
             _AddTimeStampMemento = formAddTimestamps.GetMemento();
+            formAddTimestamps.Dispose();
         }
 
         /// <summary>
@@ -1139,6 +1144,7 @@ namespace ManualDataImporter
         {
             var formImportHromadny = new frmImportHromadny(_Application.ImportRulesHromadny, _Application);
             formImportHromadny.ShowDialog();
+            formImportHromadny.Dispose();
         }
 
         /// <summary>
@@ -1148,6 +1154,7 @@ namespace ManualDataImporter
         {
             var formImportSrazky = new frmImportSrazky(_Application.ImportRulesSrazky, _Application);
             formImportSrazky.ShowDialog();
+            formImportSrazky.Dispose();
         }
 
         /// <summary>
@@ -1176,6 +1183,7 @@ namespace ManualDataImporter
             var formFlagsEdit = new frmFlagsEdit(_Application.DataFlagColl, strFlags);
             if (formFlagsEdit.ShowDialog() != DialogResult.OK)
             {
+                formFlagsEdit.Dispose();
                 return;
             }
 
@@ -1227,6 +1235,7 @@ namespace ManualDataImporter
                 Cursor = Cursors.Default;
             }
 
+            formFlagsEdit.Dispose();
             lisValues.AfterEdit += lisValues_AfterEdit;
         }
 
@@ -1310,6 +1319,8 @@ namespace ManualDataImporter
             {
                 ShowRegistration(registration);
             }
+
+            frmLinearizationData.Dispose();
         }
 
         /// <summary>
