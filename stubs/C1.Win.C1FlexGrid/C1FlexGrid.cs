@@ -26,6 +26,9 @@ namespace C1.Win.C1FlexGrid
 	{
 		internal const int DefaultColumnWidth = 100;
 
+		/// <summary>Mono's first shown display position of a scrolled DataGridView; null elsewhere.</summary>
+		private static readonly FieldInfo FirstShownCol = typeof(DataGridView).GetField("first_col_index", BindingFlags.NonPublic | BindingFlags.Instance);
+
 		private readonly GridView m_View;
 		private int m_InitCount;
 		private bool m_Redraw = true;
@@ -901,15 +904,14 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		internal void PlaceFrozenCols()
 		{
-			FieldInfo firstShown = typeof(DataGridView).GetField("first_col_index", BindingFlags.NonPublic | BindingFlags.Instance);
 			int count = m_View.ColumnCount;
 			int frozen = Math.Min(Cols.Fixed + Cols.Frozen, count);
-			if (firstShown == null || frozen == 0)
+			if (FirstShownCol == null || frozen == 0)
 			{
 				return;
 			}
 
-			int scrolled = Math.Min((int)firstShown.GetValue(m_View), count - frozen);
+			int scrolled = Math.Min((int)FirstShownCol.GetValue(m_View), count - frozen);
 			foreach (int index in Enumerable.Range(frozen, scrolled).Concat(Enumerable.Range(0, frozen)).Concat(Enumerable.Range(frozen + scrolled, count - frozen - scrolled)))
 			{
 				// Each column set to the count goes last.
