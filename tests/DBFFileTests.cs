@@ -122,8 +122,9 @@ namespace ManualDataImporter.Tests
 		{
 			Assert.Equal("CUSTOMER_N", CDBFColumn.GetNormalizedColumnName("customer_name"));
 			Assert.Equal("A1_B", CDBFColumn.GetNormalizedColumnName("_1a1_b"));
-			Assert.Equal("", CDBFColumn.GetNormalizedColumnName("123"));
-			Assert.Throws<DBFInvalidColumnNameLengthException>(() => CDBFColumn.CreateDBFColumn("123", "System.Int32", 0, 0, 0));
+			// A name with no letter left still makes a column.
+			Assert.Equal("COLUMN", CDBFColumn.GetNormalizedColumnName("123"));
+			Assert.Equal("COLUMN", CDBFColumn.CreateDBFColumn("ŘÍ", "System.Int32", 0, 0, 0).ColumnName);
 		}
 
 		[Fact]

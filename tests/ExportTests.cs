@@ -151,6 +151,10 @@ namespace ManualDataImporter.Tests
 
 			// The export flag is set on what was exported: only registration 10 is still changed.
 			Assert.Equal(new[] { 10 }, CValues.GetData(new CExportISKO2Setting()).Rows.Cast<DataRow>().Select(r => (int)r["id_registration"]));
+
+			// A file error reaches the caller, and the progress window is closed.
+			setting.FileName = Path.Combine(m_Dir, "missing", "data.isko2");
+			Assert.Throws<DirectoryNotFoundException>(() => m_App.ExportToISKO2(setting));
 		}
 
 		[Fact]

@@ -175,15 +175,16 @@ namespace ManualDataImporter.Tests
 			date.DayReplace = 2;
 			app.ImportRulesCSV.ValueTranslateRuleColl.MissingReplaceValue = app.DataErrorCodeColl[-5009];
 
-			// Hours of one day: short lines are rows too, and the completed day keeps the hour in place.
+			// Hours of one day: short lines are rows too, a line without its hour cell is hour 0, and
+			// the completed day keeps the hour in place.
 			string file = Path.Combine(dir, "hodiny.csv");
-			File.WriteAllText(file, "0;1,0\n1;\n2;3\n10;4\n");
+			File.WriteAllText(file, "1,0\n3;2\n;1\n4;10\n");
 			using (new Dialogs(Log(new StringBuilder())))
 			using (frmImportCSV form = OpenImport(app, Reg(app, 1), file))
 			{
 				C1FlexGrid grid = Find<C1FlexGrid>(form, "lisCSV");
-				Role(grid, 0, Keys.NumPad6);
-				Role(grid, 1, Keys.NumPad1);
+				Role(grid, 1, Keys.NumPad6);
+				Role(grid, 0, Keys.NumPad1);
 				MarkToEnd(grid, 1);
 				Find<Button>(form, "butImport").PerformClick();
 			}
@@ -225,6 +226,7 @@ namespace ManualDataImporter.Tests
 			CApplication app = Open(NewDataDirectory());
 			app.IsImportWarningEnable = false;
 			string components = null, methods = null;
+			bool flagListEnabled = false;
 			Action<Form> settings = f =>
 			{
 				Find<RadioButton>(f, "redDateSeparate").Checked = true;
@@ -242,6 +244,10 @@ namespace ManualDataImporter.Tests
 				Find<Button>(f, "butAddValueRule").PerformClick();
 				tabs.SelectedIndex = 3;
 				Find<CheckBox>(f, "cheEnabledSubstitution").Checked = true;
+				Find<CheckBox>(f, "cheFlagEnabled").Checked = true;
+				ComboBox flags = Find<ComboBox>(f, "lisFlagList");
+				flagListEnabled = flags.Enabled;
+				flags.SelectedItem = app.DataFlagColl["NV"];
 				Find<Button>(f, "butAddSubstitutionsByRegistrations").PerformClick();
 				C1FlexGrid substitutions = Find<C1FlexGrid>(f, "lisSubstitutionColl");
 				components = substitutions.Cols["component"].ComboList;
@@ -260,6 +266,8 @@ namespace ManualDataImporter.Tests
 			using (Dialogs dialogs = new Dialogs(settings, valueRule))
 			using (frmImportCSV form = OpenImport(app, Reg(app, 1), ""))
 			{
+				// Ctrl+Enter with no file loaded opens no column menu.
+				Find<C1FlexGrid>(form, "lisCSV").RaiseKeyDown(new KeyEventArgs(Keys.Control | Keys.Return));
 				Find<Button>(form, "butTranslate").PerformClick();
 				Assert.Equal(new[] { "Nastavení převodů", "Identifikace chybového kódu" }, dialogs.Titles);
 			}
@@ -273,7 +281,8 @@ namespace ManualDataImporter.Tests
 			Assert.Equal((-5009, -9929), (values.ErrorReplaceValue.Id, values.MissingReplaceValue.Id));
 			Assert.Equal("HODNOTA > 100 --> Málo platných hodnot", values.Single().ToString());
 			ValueSubstituteRuleColl substitutes = app.ImportRulesCSV.ValueSubstituteRuleColl;
-			Assert.True(substitutes.Enabled);
+			Assert.True(substitutes.Enabled && substitutes.SetFlagEnabled && flagListEnabled);
+			Assert.Equal("NV", substitutes.Flag.Abbrev);
 			Assert.Equal(3, substitutes.Count);
 			// The column import passes no column names; the component and method lists are offered still.
 			Assert.Equal(new[] { "", "", "BZN", "H2O", "SO2" }, components.Split('|').OrderBy(c => c));

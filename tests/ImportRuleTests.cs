@@ -153,6 +153,7 @@ namespace ManualDataImporter.Tests
 			values.Add(new ValueTranslateRuleItem { ValueComparationMethod = Method.ValueIsLessThan, ComparationValue = 0.5 });
 			rules.ValueSubstituteRuleColl.Enabled = true;
 			rules.ValueSubstituteRuleColl.SetFlagEnabled = true;
+			rules.ValueSubstituteRuleColl.Flag = app.DataFlagColl["NV"];
 			rules.ValueSubstituteRuleColl.SafeAdd("SO2", "UVF").UpperLimit = 12.5;
 			SaveConfiguration(app);
 
@@ -171,8 +172,11 @@ namespace ManualDataImporter.Tests
 			ValueSubstituteRuleColl substitutes = back.ValueSubstituteRuleColl;
 			Assert.True(substitutes.Enabled && substitutes.SetFlagEnabled);
 			Assert.Equal("SO2; UVF; lol:0; lols:0; upl:12.5; upls:10000", substitutes.Single().ToString());
-			// The flag is the one with identifier 780, whatever was saved.
-			Assert.Equal("REC", substitutes.Flag.Abbrev);
+			// The chosen flag is read back, and so is no flag.
+			Assert.Equal("NV", substitutes.Flag.Abbrev);
+			rules.ValueSubstituteRuleColl.Flag = null;
+			SaveConfiguration(app);
+			Assert.Null(Open(dir).ImportRulesCSV.ValueSubstituteRuleColl.Flag);
 		}
 
 		/// <summary>CApplication.SaveConfiguration also writes the user's settings of the program; they are put back.</summary>

@@ -152,8 +152,10 @@ namespace IDEA.DBFSupport
 				normalized += c.ToString();
 				charValid = true;
 			}
-			// Truncates to 10 characters; for example "customer_name" becomes "CUSTOMER_N".
+			// Truncates to 10 characters; for example "customer_name" becomes "CUSTOMER_N". A name
+			// with nothing left, such as "123", becomes "COLUMN".
 			if (normalized.Length > 10) normalized = normalized.Substring(0, 10);
+			if (normalized.Length == 0) normalized = "COLUMN";
 			return normalized;
 		}
 
@@ -200,9 +202,10 @@ namespace IDEA.DBFSupport
 			get
 			{
 				byte[] parse = new byte[32];
-				// Name bytes fill the start of the 32-byte entry; the unused bytes stay zero,
-				// which terminates the name.
-				System.Text.Encoding.Default.GetBytes(this.ColumnName).CopyTo(parse, 0);
+				// At most 10 name bytes fill the start of the 32-byte entry; the unused bytes of
+				// the 11-byte name field stay zero, which terminates the name.
+				byte[] name = System.Text.Encoding.Default.GetBytes(this.ColumnName);
+				Array.Copy(name, parse, Math.Min(name.Length, 10));
 				parse[11] = System.Convert.ToByte(this.AbbrevOfType);
 				// The offset is stored little-endian across two bytes; for example 300 is written
 				// as 44 and 1.

@@ -99,6 +99,7 @@ namespace ManualDataImporter {
 				dataKey.SetValue (regKeyImportWarningEnable, m_IsImportWarningEnable);
 			} catch {
 			}
+			dataKey.Close ();
 			
 			XmlDocument cfgDoc = new XmlDocument ();
 
@@ -137,6 +138,7 @@ namespace ManualDataImporter {
 				
 			} catch {
 			}
+			dataKey.Close ();
 		}
 		#endregion
 
@@ -533,8 +535,8 @@ namespace ManualDataImporter {
 				// Inicializace prg
 				prg.Begin (0, dataTable.Rows.Count);
 				
-				Stream fsout = new FileStream (setting.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-				StreamWriter writer = new StreamWriter (fsout);
+				using Stream fsout = new FileStream (setting.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
+				using StreamWriter writer = new StreamWriter (fsout);
 
 				// ID formátu souboru ISKO2.
 				ISKO2ExportWriter (writer, CApplication.ExportFileIdentifier, sha1);
@@ -750,8 +752,8 @@ namespace ManualDataImporter {
 
 		private static void ExportToCSV (CExportAllSetting setting, DataTable table)
 		{
-			Stream fsout = new FileStream (setting.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
-			StreamWriter writer = new StreamWriter (fsout, setting.Encoding);
+			using Stream fsout = new FileStream (setting.FileName, FileMode.Create, FileAccess.Write, FileShare.None);
+			using StreamWriter writer = new StreamWriter (fsout, setting.Encoding);
 			
 			foreach (DataColumn column in table.Columns)
 				writer.Write (column.ColumnName + ";");

@@ -74,10 +74,10 @@ namespace ManualDataImporter {
 				Assembly myAssembly = Assembly.GetExecutingAssembly();
 				try {
 					// Otevřu stream
-					C1ZStreamReader c1Zip = new C1ZStreamReader(
+					using C1ZStreamReader c1Zip = new C1ZStreamReader(
 													 myAssembly.GetManifestResourceStream(RESOURCE_DATA_FILENAME));
 					// The embedded resource is unpacked to create an empty database on first run.
-					Stream saveStream = new FileStream(DataFileFullPath, FileMode.Create);
+					using Stream saveStream = new FileStream(DataFileFullPath, FileMode.Create);
 					int size = 0;
 					byte[] buffer = new byte[10000];
 					do {
@@ -101,7 +101,7 @@ namespace ManualDataImporter {
                 throw new MissingDataFileException(DataFileFullPath);
 			}
 			// kontrola integrity dat
-			OleDbConnection con = new OleDbConnection(ConnectionString);
+			using OleDbConnection con = new OleDbConnection(ConnectionString);
 			con.Open();
 			// chybi tabulka - zalozime ji
 			if (con.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, "tValues", "TABLE" }).Rows.Count != 1) {
@@ -235,7 +235,7 @@ namespace ManualDataImporter {
 		/// <param name="changedFlag">Priznak zmeny</param>
 		public static void SetFlags(CExportISKO2Setting setting, bool exportFlag, bool changedFlag) {
 			try {
-				OleDbConnection con = new OleDbConnection(ConnectionString);
+				using OleDbConnection con = new OleDbConnection(ConnectionString);
 				con.Open();
 
 				OleDbCommand command = GetExportCommand(setting);
@@ -562,7 +562,7 @@ namespace ManualDataImporter {
 		public void SaveAllData() {
 			if (m_DataTable != null) {
 				try {
-					OleDbConnection con = new OleDbConnection(ConnectionString);
+					using OleDbConnection con = new OleDbConnection(ConnectionString);
 					con.Open();
 
 					OleDbCommand command = new OleDbCommand();

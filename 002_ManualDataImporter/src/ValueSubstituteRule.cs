@@ -292,9 +292,11 @@ namespace ManualDataImporter {
 			// throws.
 			this.Enabled = Convert.ToBoolean(node.Attributes[xmlAttrEnabled].Value);
             this.SetFlagEnabled = IDEA.Library.MyXml.GetAttribute(node, xmlAttrSetFlagEnabled, false);
-            // The flag is looked up by a fixed identifier, and the saved Flag attribute is never
-            // read back.
-            this.Flag = dataFlagColl.GetForIdentifierInt(780);
+            // The saved flag identifier is read back; without the attribute the flag is the one
+            // with identifier 780, and an empty attribute (no flag saved) gives null.
+            XmlAttribute atrFlag = node.Attributes[xmlAttrFlag];
+            int flagId;
+            this.Flag = atrFlag == null ? dataFlagColl.GetForIdentifierInt(780) : int.TryParse(atrFlag.Value, out flagId) ? dataFlagColl.GetForIdentifierInt(flagId) : null;
 			foreach (XmlNode nodeSub in node.ChildNodes) {
 				ValueSubstituteRule item = new ValueSubstituteRule(nodeSub);
 				// Only exact duplicates in all six fields are dropped, with case-sensitive names;

@@ -861,6 +861,7 @@ namespace ManualDataImporter
                 if (dlg.IsIncorrectInNewFlags)
                     MessageBox.Show("Některý z vybrané příznaků udává neplatná data.\nZkontrolujete a případně nastavte odpovídajícím způsobem volbu 'Typ hodnoty'.", "Flagy", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
+            dlg.Dispose();
         }
 	}
 }

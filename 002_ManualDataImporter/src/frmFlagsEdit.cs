@@ -155,9 +155,10 @@ namespace ManualDataImporter
 
 		private void butOk_Click(object sender, EventArgs e)
 		{
-			// The list is rebuilt from scratch on every OK, so a retry after the over-limit error
-			// does not append to the previous pass.
+			// The list and the Incorrect mark are rebuilt from scratch on every OK, so a retry
+			// after the over-limit error does not keep the previous pass.
 			_NewFlags = string.Empty;
+			_IsIncorrectInNewFlags = false;
 			int iFlags = 0;
 			foreach (Row row in lisItemColl.Rows)
 			{
@@ -172,9 +173,6 @@ namespace ManualDataImporter
 						// stripped further down. Two ticked rows "A" and "B" give ",A,B", which
 						// becomes "A,B".
 						_NewFlags += "," + dataFlag.Abbrev;
-						// Once set, this flag is never reset. A second OK after the over-limit
-						// error keeps the result of the earlier pass, even if the Incorrect flags
-						// were unticked since.
 						if (dataFlag.Category == "I")
 							_IsIncorrectInNewFlags = true;
 						iFlags ++;
@@ -314,9 +312,9 @@ namespace ManualDataImporter
 			Cursor = Cursors.WaitCursor;
 			foreach (Row row in lisItemColl.Rows)
 			{
-				// The header row is also cleared here. This is harmless, because OK skips rows
-				// without UserData.
-				row["check"] = false;
+				// Only data rows carry a CDataFlag in UserData; the fixed header row keeps its caption.
+				if (row.UserData != null)
+					row["check"] = false;
 			}
 			Cursor = Cursors.Default;
 		}

@@ -474,6 +474,7 @@ namespace ManualDataImporter
 				{
 					this.lisCSV.LoadExcel( fileName, frm.SheetName );
 				}
+				frm.Dispose();
 
 				return;
 			}
@@ -860,6 +861,7 @@ namespace ManualDataImporter
 		{
 			frmTranslateSetting frm = new frmTranslateSetting( _Application, this._ImportRules, null, this.m_DataErrorCodeColl, true );
 			frm.ShowDialog( this );
+			frm.Dispose();
 		}
 
 		private void GoImport()
@@ -933,15 +935,15 @@ namespace ManualDataImporter
 						int idValueTypeError = m_ValueTypeColl.ErrorValueType.Id;
 						if( _ImportRules.DateTranslateRule.DateFormat == DateTranslateRule.DateFormatEnum.Separate )
 						{
-							// A part column that is not assigned is passed as an empty string. A
-							// cell that does not hold a string, such as a numeric Excel cell, is
-							// passed as null because of the as cast.
-							string y = m_YearCol == null ? string.Empty : row[ m_YearCol.Index ] as string;
-							string m = m_MonthCol == null ? string.Empty : row[ m_MonthCol.Index ] as string;
-							string d = m_DayCol == null ? string.Empty : row[ m_DayCol.Index ] as string;
-							string h = m_HourCol == null ? string.Empty : row[ m_HourCol.Index ] as string;
-							string n = m_MinuteCol == null ? string.Empty : row[ m_MinuteCol.Index ] as string;
-							string s = m_SecondCol == null ? string.Empty : row[ m_SecondCol.Index ] as string;
+							// A part column that is not assigned is passed as an empty string. Any
+							// other cell, such as a numeric Excel cell, is passed as its text, and
+							// an empty cell as an empty string.
+							string y = m_YearCol == null ? string.Empty : string.Format( "{0}", row[ m_YearCol.Index ] );
+							string m = m_MonthCol == null ? string.Empty : string.Format( "{0}", row[ m_MonthCol.Index ] );
+							string d = m_DayCol == null ? string.Empty : string.Format( "{0}", row[ m_DayCol.Index ] );
+							string h = m_HourCol == null ? string.Empty : string.Format( "{0}", row[ m_HourCol.Index ] );
+							string n = m_MinuteCol == null ? string.Empty : string.Format( "{0}", row[ m_MinuteCol.Index ] );
+							string s = m_SecondCol == null ? string.Empty : string.Format( "{0}", row[ m_SecondCol.Index ] );
 							dt = _ImportRules.DateTranslateRule.Translate( y, m, d, h, n, s );
 						}
 						else
@@ -996,6 +998,7 @@ namespace ManualDataImporter
 			stringBuilder.Append( "\r\n" );
 			frmImportLog frmImportLog = new frmImportLog( this.texFilename.Text, stringBuilder );
 			frmImportLog.ShowDialog();
+			frmImportLog.Dispose();
 		}
 
 		private void frmImportCSV_Load( object sender, EventArgs e )
@@ -1179,7 +1182,7 @@ namespace ManualDataImporter
 			{
 				// Ctrl+Enter opens the column role menu for the current column by reusing the
 				// header-click path. The sender is null because the handler never reads it.
-				lisCSV_BeforeSort( null, new SortColEventArgs( lisCSV.Col, SortFlags.None ) );
+				if( lisCSV.Cols.Count > 0 ) lisCSV_BeforeSort( null, new SortColEventArgs( lisCSV.Col, SortFlags.None ) );
 				return;
 			}
 			if( !e.Alt && !e.Shift && !e.Control && e.KeyCode == Keys.Return )

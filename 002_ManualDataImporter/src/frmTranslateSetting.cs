@@ -1294,7 +1294,7 @@ namespace ManualDataImporter
 			// back into the rules.
 			lisFlagList.SelectedIndex = flagIndex;
 			cheFlagEnabled.Checked = _ImportRules.ValueSubstituteRuleColl.SetFlagEnabled;
-			lisFlagList.Enabled = false;
+			lisFlagList.Enabled = cheFlagEnabled.Checked;
 
 			cheFlagEnabled.CheckedChanged += (sender, args) => SetFlag();
 			lisFlagList.SelectedIndexChanged += (sender, args) => SetFlag();
@@ -1302,13 +1302,13 @@ namespace ManualDataImporter
 
 		/// <summary>
 		/// Runs on a change of either control and always writes the enabled state and the selected
-		/// flag together. No selection stores null.
+		/// flag together. No selection stores null. The flag list is enabled while the box is ticked.
 		/// </summary>
 		private void SetFlag()
 		{
 			_ImportRules.ValueSubstituteRuleColl.SetFlagEnabled = cheFlagEnabled.Checked;
 			_ImportRules.ValueSubstituteRuleColl.Flag = lisFlagList.SelectedItem as CDataFlag;
-			lisFlagList.Enabled = false;
+			lisFlagList.Enabled = cheFlagEnabled.Checked;
 		}
 
 		private void ShowValueSubstituteRuleColl()
@@ -1575,6 +1575,7 @@ namespace ManualDataImporter
 				_ImportRules.ValueTranslateRuleColl.Add(valueTranslateRuleItem);
 				ShowValueRuleColl(lisValueRuleColl);
 			}
+			frmVrule.Dispose();
 		}
 
 		private void GoDeleteValueRule()
@@ -1600,6 +1601,7 @@ namespace ManualDataImporter
 				{
 					ShowValueRuleColl(lisValueRuleColl);
 				}
+				frmVrule.Dispose();
 			}
 		}
 

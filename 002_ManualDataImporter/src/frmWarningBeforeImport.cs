@@ -137,6 +137,7 @@ namespace ManualDataImporter
 				{
 					application.IsImportWarningEnable = frm.IsImportWarningEnable;
 				}
+				frm.Dispose();
 			}
 		}
 
