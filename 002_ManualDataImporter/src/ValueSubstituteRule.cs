@@ -295,8 +295,8 @@ namespace ManualDataImporter {
             // The saved flag identifier is read back; without the attribute the flag is the one
             // with identifier 780, and an empty attribute (no flag saved) gives null.
             XmlAttribute atrFlag = node.Attributes[xmlAttrFlag];
-            int flagId;
-            this.Flag = atrFlag == null ? dataFlagColl.GetForIdentifierInt(780) : int.TryParse(atrFlag.Value, out flagId) ? dataFlagColl.GetForIdentifierInt(flagId) : null;
+            this.Flag = atrFlag != null && atrFlag.Value.Length == 0 ? null
+                : dataFlagColl.GetForIdentifierInt(IDEA.Library.MyXml.GetAttribute(node, xmlAttrFlag, 780));
 			foreach (XmlNode nodeSub in node.ChildNodes) {
 				ValueSubstituteRule item = new ValueSubstituteRule(nodeSub);
 				// Only exact duplicates in all six fields are dropped, with case-sensitive names;
