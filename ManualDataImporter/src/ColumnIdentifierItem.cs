@@ -43,11 +43,11 @@ namespace ManualDataImporter
 			System.Xml.XmlNode node = targetNode.OwnerDocument.CreateNode(System.Xml.XmlNodeType.Element,
 				this.Name, String.Empty);
 
-			System.Xml.XmlAttribute indicatorItem;
+			System.Xml.XmlAttribute attr;
 			
-			indicatorItem = targetNode.OwnerDocument.CreateAttribute(xmlAttrColumnName);
-			indicatorItem.Value = this.ColumnName;
-			node.Attributes.Append(indicatorItem);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttrColumnName);
+			attr.Value = this.ColumnName;
+			node.Attributes.Append(attr);
 
 			targetNode.AppendChild(node);
 		}

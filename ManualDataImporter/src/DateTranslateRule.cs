@@ -269,59 +269,59 @@ namespace ManualDataImporter
 			XmlNode node = targetNode.OwnerDocument.CreateNode(XmlNodeType.Element,
 				xmlKeyDateTranslateRule, string.Empty);
 
-			XmlAttribute certificateDataProvider;
+			XmlAttribute attr;
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeDateFormat);
-			certificateDataProvider.Value = m_DateFormat.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeDateFormat);
+			attr.Value = m_DateFormat.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsYearCompletion);
-			certificateDataProvider.Value = _IsYearCompletion.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsYearCompletion);
+			attr.Value = _IsYearCompletion.ToString();
+			node.Attributes.Append(attr);
 			
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsMonthCompletion);
-			certificateDataProvider.Value = _IsMonthCompletion.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsMonthCompletion);
+			attr.Value = _IsMonthCompletion.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsDayCompletion);
-			certificateDataProvider.Value = _IsDayCompletion.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsDayCompletion);
+			attr.Value = _IsDayCompletion.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsHourCompletion);
-			certificateDataProvider.Value = _IsHourCompletion.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsHourCompletion);
+			attr.Value = _IsHourCompletion.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsMinuteCompletion);
-			certificateDataProvider.Value = _IsMinuteCompletion.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsMinuteCompletion);
+			attr.Value = _IsMinuteCompletion.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsSecondCompletion);
-			certificateDataProvider.Value = _IsSecondCompletion.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeIsSecondCompletion);
+			attr.Value = _IsSecondCompletion.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeYearReplace);
-			certificateDataProvider.Value = _YearReplace.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeYearReplace);
+			attr.Value = _YearReplace.ToString();
+			node.Attributes.Append(attr);
 			
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMonthReplace);
-			certificateDataProvider.Value = _MonthReplace.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMonthReplace);
+			attr.Value = _MonthReplace.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeDayReplace);
-			certificateDataProvider.Value = _DayReplace.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeDayReplace);
+			attr.Value = _DayReplace.ToString();
+			node.Attributes.Append(attr);
 			
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeHourReplace);
-			certificateDataProvider.Value = _HourReplace.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeHourReplace);
+			attr.Value = _HourReplace.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMinuteReplace);
-			certificateDataProvider.Value = _MinuteReplace.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMinuteReplace);
+			attr.Value = _MinuteReplace.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeSecondReplace);
-			certificateDataProvider.Value = _SecondReplace.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeSecondReplace);
+			attr.Value = _SecondReplace.ToString();
+			node.Attributes.Append(attr);
 
 			// Appends a new child on every call; saving twice into the same node leaves two
 			// DateTranslateRule elements, and Load reads only the first.
@@ -367,7 +367,7 @@ namespace ManualDataImporter
 
 			// Time parts default to "0", so a date without time becomes midnight.
 			string hour = this._IsHourCompletion ? this._HourReplace.ToString() : "0";
-			string minter = this._IsMinuteCompletion ? this._MinuteReplace.ToString() : "0";
+			string minute = this._IsMinuteCompletion ? this._MinuteReplace.ToString() : "0";
 			string second = this._IsSecondCompletion ? this._SecondReplace.ToString() : "0";
 
 			DateTime result;
@@ -418,7 +418,7 @@ namespace ManualDataImporter
 			if (!this._IsHourCompletion && stringBuffer[3].Length > 0) // pokud existuje 4tý prvek
 				hour = stringBuffer[3];
 			if (!this._IsMinuteCompletion && stringBuffer[4].Length > 0)
-				minter = stringBuffer[4];
+				minute = stringBuffer[4];
 			if (!this._IsSecondCompletion && stringBuffer[5].Length > 0)
 				second = stringBuffer[5];
 
@@ -426,11 +426,11 @@ namespace ManualDataImporter
 				// Convert.ToInt32 on an empty string throws, so a date part left empty with
 				// completion off ends in the exception below, as do out-of-range values such as
 				// month 13.
-				result = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day), Convert.ToInt32(hour), Convert.ToInt32(minter), Convert.ToInt32(second));
+				result = new DateTime(Convert.ToInt32(year), Convert.ToInt32(month), Convert.ToInt32(day), Convert.ToInt32(hour), Convert.ToInt32(minute), Convert.ToInt32(second));
 			}
 			catch {
 				// Pokud se nepodaří převést datum, signalizovat chybu
-				throw new Exception(String.Format("Převod datumu se nezdařil (R={0}, M={1}, D={2}, H={3}, MI={4}, S={5})", year, month, day, hour, minter, second));
+				throw new Exception(String.Format("Převod datumu se nezdařil (R={0}, M={1}, D={2}, H={3}, MI={4}, S={5})", year, month, day, hour, minute, second));
 			}
 			return result;
 		}

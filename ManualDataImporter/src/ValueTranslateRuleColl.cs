@@ -35,7 +35,7 @@ namespace ManualDataImporter
 			IgnoreValue
 		}
 
-		private readonly System.Globalization.NumberFormatInfo m_SystemNumberFormatInfo = new System.Globalization.NumberFormatInfo();
+		private readonly System.Globalization.NumberFormatInfo m_InvariantNumberFormatInfo = new System.Globalization.NumberFormatInfo();
 		private ErrorConvertBehaviorEnum m_ErrorConvertBehavior = ErrorConvertBehaviorEnum.ReplaceValue;
 		private CDataErrorCode m_ErrorReplaceValue;
 		private MissingValueBehaviorEnum _MissingValueBehavior = MissingValueBehaviorEnum.ReplaceValue;
@@ -104,7 +104,7 @@ namespace ManualDataImporter
 					// Commas become dots and quotes are removed, then the text is parsed with an
 					// invariant-style NumberFormatInfo, so "1,5" and "'1.5'" both give 1.5. The
 					// result is rounded to 6 decimals, so 0.1234567 becomes 0.123457.
-					convertedValue = System.Math.Round(Convert.ToDouble(value.Trim().Replace(',', '.').Replace("\"", string.Empty).Replace("'", string.Empty), m_SystemNumberFormatInfo), 6);
+					convertedValue = System.Math.Round(Convert.ToDouble(value.Trim().Replace(',', '.').Replace("\"", string.Empty).Replace("'", string.Empty), m_InvariantNumberFormatInfo), 6);
 					valueType = defaultValueTypeId;
 				}			
 			}
@@ -151,28 +151,28 @@ namespace ManualDataImporter
 			XmlNode node = targetNode.OwnerDocument.CreateNode(XmlNodeType.Element,
 				xmlKeyValueTranslateRuleColl, string.Empty);
 
-			XmlAttribute certificateDataProvider;
+			XmlAttribute attr;
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeErrorConvertBehavior);
-			certificateDataProvider.Value = this.m_ErrorConvertBehavior.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeErrorConvertBehavior);
+			attr.Value = this.m_ErrorConvertBehavior.ToString();
+			node.Attributes.Append(attr);
 
 			if (this.m_ErrorReplaceValue != null)
 			{
-				certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeErrorReplaceValue);
-				certificateDataProvider.Value = this.m_ErrorReplaceValue.Id.ToString();
-				node.Attributes.Append(certificateDataProvider);
+				attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeErrorReplaceValue);
+				attr.Value = this.m_ErrorReplaceValue.Id.ToString();
+				node.Attributes.Append(attr);
 			}
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMissingValueBehavior);
-			certificateDataProvider.Value = this._MissingValueBehavior.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMissingValueBehavior);
+			attr.Value = this._MissingValueBehavior.ToString();
+			node.Attributes.Append(attr);
 
 			if (this.m_MissingReplaceValue != null)
 			{
-				certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMissingReplaceValue);
-				certificateDataProvider.Value = this.m_MissingReplaceValue.Id.ToString();
-				node.Attributes.Append(certificateDataProvider);
+				attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeMissingReplaceValue);
+				attr.Value = this.m_MissingReplaceValue.Id.ToString();
+				node.Attributes.Append(attr);
 			}
 
 			foreach (ValueTranslateRuleItem item in this)

@@ -152,21 +152,21 @@ namespace ManualDataImporter
 			XmlNode node = targetNode.OwnerDocument.CreateNode(XmlNodeType.Element,
 				xmlKeyValueTranslateRuleItem, string.Empty);
 
-			XmlAttribute certificateDataProvider;
+			XmlAttribute attr;
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeValueComparationMethod);
-			certificateDataProvider.Value = this.m_ValueComparationMethod.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeValueComparationMethod);
+			attr.Value = this.m_ValueComparationMethod.ToString();
+			node.Attributes.Append(attr);
 
-			certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeComparationValue);
-			certificateDataProvider.Value = this.m_ComparationValue.ToString();
-			node.Attributes.Append(certificateDataProvider);
+			attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeComparationValue);
+			attr.Value = this.m_ComparationValue.ToString();
+			node.Attributes.Append(attr);
 
 			if (this.m_ReplacingValue != null)
 			{
-				certificateDataProvider = targetNode.OwnerDocument.CreateAttribute(xmlAttributeReplacingValue);
-				certificateDataProvider.Value = this.m_ReplacingValue.Id.ToString();
-				node.Attributes.Append(certificateDataProvider);
+				attr = targetNode.OwnerDocument.CreateAttribute(xmlAttributeReplacingValue);
+				attr.Value = this.m_ReplacingValue.Id.ToString();
+				node.Attributes.Append(attr);
 			}
 
 			targetNode.AppendChild(node);

@@ -786,9 +786,9 @@ namespace ManualDataImporter
 
 		public CAddTimeStampMemento GetMemento()
 		{
-			CAddTimeStampMemento ata = new CAddTimeStampMemento();
+			CAddTimeStampMemento memento = new CAddTimeStampMemento();
 			
-			ata.SetState(
+			memento.SetState(
 				m_BeginTimeSettings,
 				m_EndTimeSettings,
 				m_Value,
@@ -797,7 +797,7 @@ namespace ManualDataImporter
 				m_DatEnd,
 				m_ValueCount);
 
-			return ata;
+			return memento;
 		}
 
 		#endregion // IAddTimestamps Members

@@ -262,8 +262,8 @@ namespace ManualDataImporter
 				Row row;
 				foreach (CDataFlag dataFlag in _DataFlagColl)
 				{
-					bool getCheck = currentFlags.IndexOf("," + dataFlag.Abbrev + ",") >= 0;
-					row = lisItemColl.AddItem(new object[] {getCheck, dataFlag.IdentifierInt, dataFlag.Abbrev, dataFlag.Name});
+					bool isChecked = currentFlags.IndexOf("," + dataFlag.Abbrev + ",") >= 0;
+					row = lisItemColl.AddItem(new object[] {isChecked, dataFlag.IdentifierInt, dataFlag.Abbrev, dataFlag.Name});
 					row.UserData = dataFlag;
 					if (dataFlag.Category == "I")
 						row.Style = cellStyleError;

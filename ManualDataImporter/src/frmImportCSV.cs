@@ -457,7 +457,7 @@ namespace ManualDataImporter
 			// the column role menu and cancels the sort.
 			lisCSV.AllowSorting = AllowSortingEnum.SingleColumn;
 
-			CrystalGazeDateCol();
+			DetectDateCol();
 
 			lisCSV.Focus();
 			this.Cursor = Cursors.Default;
@@ -526,7 +526,7 @@ namespace ManualDataImporter
 
 		#endregion
 
-		private void CrystalGazeDateCol()
+		private void DetectDateCol()
 		{
 			Column resultDateCol = null;
 			try
@@ -921,7 +921,7 @@ namespace ManualDataImporter
 			stringBuilder.AppendFormat( "\r\nČas: {0:G}\r\n", DateTime.Now );
 
 			DateTime dt;
-			double result; int errorCode; bool isExceptionErrorCode;
+			double result; int valueTypeId; bool isIgnored;
 
 			foreach( Row row in lisCSV.Rows )
 			{
@@ -952,15 +952,15 @@ namespace ManualDataImporter
 							// null, into text before it is translated.
 							dt = _ImportRules.DateTranslateRule.Translate( string.Format( "{0}", row[ m_DateCol.Index ] ) );
 						}
-						result = _ImportRules.ValueTranslateRuleColl.Translate( string.Format( "{0}", row[ this.m_ValueCol.Index ] ), idValueType, idValueTypeError, out errorCode, out isExceptionErrorCode );
+						result = _ImportRules.ValueTranslateRuleColl.Translate( string.Format( "{0}", row[ this.m_ValueCol.Index ] ), idValueType, idValueTypeError, out valueTypeId, out isIgnored );
 
-						// Values whose error code the rules flag as exceptional are dropped
-						// silently and never reach the table.
-						if( isExceptionErrorCode == false )
+						// Values the rules ignore are dropped silently and never reach the
+						// table.
+						if( isIgnored == false )
 						{
-							// The error code from the value rules is stored in the id_value_type
+							// The value type from the value rules is stored in the id_value_type
 							// column.
-							valueTable.Rows.Add( new object[] { dt, errorCode, result, string.Empty } );
+							valueTable.Rows.Add( new object[] { dt, valueTypeId, result, string.Empty } );
 						}
 					}
 					catch( Exception ex )

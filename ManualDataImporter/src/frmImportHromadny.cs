@@ -616,7 +616,7 @@ namespace ManualDataImporter
                             {
                                 try
                                 {
-                                    string fileName = string.Empty;
+                                    string substituteFlag = string.Empty;
                                     int dataTypeId;
                                     bool isIgnored;
                                     double dbValue = _ImportRules.ValueTranslateRuleColl.Translate(value, okTypeId, errorValueTypeId, out dataTypeId, out isIgnored);
@@ -637,7 +637,7 @@ namespace ManualDataImporter
                                     {
                                         _RescanStatistic.AddCorrectValue();
                                         bool changed = false;
-                                        dbValue = _ImportRules.ValueSubstituteRuleColl.Substitute(registration, dbValue, out changed, out fileName);
+                                        dbValue = _ImportRules.ValueSubstituteRuleColl.Substitute(registration, dbValue, out changed, out substituteFlag);
                                         if (changed)
                                         {
                                             _RescanStatistic.AddSubstitutedValue();
@@ -646,10 +646,10 @@ namespace ManualDataImporter
                                         else
                                             lisXLS.SetCellStyle(row.Index, col, lisXLS.Styles["CORRECT_VALUE"]);
                                     }
-                                    // fileName stays empty unless substitution produced one. An
+                                    // substituteFlag stays empty unless substitution set a flag. An
                                     // exception from translation or substitution skips this line,
                                     // so an invalid cell never yields a pack.
-                                    if (!isIgnored) _ImportPackColl.Add(new ImportPack(registration, measDate, dataTypeId, dbValue, fileName, row));
+                                    if (!isIgnored) _ImportPackColl.Add(new ImportPack(registration, measDate, dataTypeId, dbValue, substituteFlag, row));
                                 }
                                 catch
                                 {
@@ -931,11 +931,11 @@ namespace ManualDataImporter
                 int countImported = 0;
                 int countErrorOnImport = 0;
                 int countSkippedNotSelected = 0;
-                foreach (ImportPack recordRow in _ImportPackColl)
+                foreach (ImportPack pack in _ImportPackColl)
                 {
                     // SelectionMode is Row, so a pack counts as selected when its source row is in
                     // the selection.
-                    bool isSelectedRow = lisXLS.Selection.ContainsRow(recordRow.Source.Index);
+                    bool isSelectedRow = lisXLS.Selection.ContainsRow(pack.Source.Index);
                     if (onlySelected && !isSelectedRow)
                     {
                         countSkippedNotSelected++;
@@ -944,21 +944,21 @@ namespace ManualDataImporter
 
                     // A false result is logged as an existing record that cannot be overwritten.
                     // Exceptions end the loop in the catch below, and no log is shown.
-                    if (recordRow.Import(rewrite))
+                    if (pack.Import(rewrite))
                         countImported++;
                     else
                     {
                         countErrorOnImport++;
                         log.AppendFormat("\r\nZáznam pro '{0}' a čas '{1:yyyy-MM-dd}' již existuje a nemůže být přepsán."
-                            , recordRow.Registration
-                            , recordRow.TimeStamp);
+                            , pack.Registration
+                            , pack.TimeStamp);
 
                         if (msgShowError)
                         {
                             string msg = "Při importu došlo k následující chybě:" +
                                "\n\nExistující záznam nemůže být přepsán:"
-                               + $"\n Registrace: {   recordRow.Registration}"
-                               + $"\n Čas: {           recordRow.TimeStamp:yyyy-MM-dd}"
+                               + $"\n Registrace: {   pack.Registration}"
+                               + $"\n Čas: {           pack.TimeStamp:yyyy-MM-dd}"
                                + "\n\nZobrazovat i následující chyby ? ('Storno' ukončí import)";
 
                             bool exit = false;

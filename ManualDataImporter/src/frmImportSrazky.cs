@@ -701,7 +701,7 @@ namespace ManualDataImporter
 		/// Načte data z XLS tabulky
 		/// </summary>
 		/// <param name="fileName"></param>
-		private void LoadFenvolixTable(string fileName)
+		private void LoadSrazky(string fileName)
 		{
 			try
 			{
@@ -1584,7 +1584,7 @@ namespace ManualDataImporter
 			// Pokud se pokusil otevřít posledně otevřený
 			if (File.Exists(texFilename.Text))
 			{
-				LoadFenvolixTable(texFilename.Text);
+				LoadSrazky(texFilename.Text);
 			}
 			else
 			{
@@ -1606,7 +1606,7 @@ namespace ManualDataImporter
 				texFilename.Text = ofd.FileName;
 				Refresh();
 
-				LoadFenvolixTable(texFilename.Text);
+				LoadSrazky(texFilename.Text);
 			}
 		}
 

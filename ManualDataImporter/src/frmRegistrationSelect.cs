@@ -63,7 +63,7 @@ namespace ManualDataImporter
 			treeView.Nodes.Clear();
 
 			//vykresleni
-			System.Drawing.Font italicFont = new Font(treeView.Font, FontStyle.Regular);
+			System.Drawing.Font registrationFont = new Font(treeView.Font, FontStyle.Regular);
 			// The tree font is bold, so program nodes show bold and registration nodes override it
 			// with NodeFont.
 			treeView.Font = new Font(treeView.Font, FontStyle.Bold);
@@ -83,7 +83,7 @@ namespace ManualDataImporter
 					{
 						Text = reg.ToString(),
 						Tag = reg,
-						NodeFont = italicFont,
+						NodeFont = registrationFont,
 						ImageIndex = 2,
 						SelectedImageIndex = 3,
 						Checked = _RegistrationColl.Exists(reg)

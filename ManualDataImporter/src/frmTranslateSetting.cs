@@ -1180,8 +1180,8 @@ namespace ManualDataImporter
 
 		private void lisColumnIdentifiers_AfterEdit(object sender, RowColEventArgs e)
 		{
-			var rowCol = lisColumnIdentifiers.Rows[e.Row];
-			var columnIdentifierItem = rowCol.UserData as ColumnIdentifierItem;
+			var row = lisColumnIdentifiers.Rows[e.Row];
+			var columnIdentifierItem = row.UserData as ColumnIdentifierItem;
 
 			if (columnIdentifierItem != null)
 			{
@@ -1245,32 +1245,32 @@ namespace ManualDataImporter
 
 		private void lisSubstitutionColl_AfterEdit(object sender, RowColEventArgs e)
 		{
-			var rowCol = lisSubstitutionColl.Rows[e.Row];
-			var valueSubstituteRule = rowCol.UserData as ValueSubstituteRule;
+			var row = lisSubstitutionColl.Rows[e.Row];
+			var valueSubstituteRule = row.UserData as ValueSubstituteRule;
 
 			if (valueSubstituteRule != null)
 			{
-				string netColName = lisSubstitutionColl.Cols[e.Col].Name;
+				string colName = lisSubstitutionColl.Cols[e.Col].Name;
 
-				switch (netColName)
+				switch (colName)
 				{
 					case "component":
-						valueSubstituteRule.ComponentAbbrev = Convert.ToString(rowCol["component"]);
+						valueSubstituteRule.ComponentAbbrev = Convert.ToString(row["component"]);
 						break;
 					case "method":
-						valueSubstituteRule.MeasMethodAbbrev = Convert.ToString(rowCol["method"]);
+						valueSubstituteRule.MeasMethodAbbrev = Convert.ToString(row["method"]);
 						break;
 					case "lowlimit":
-						valueSubstituteRule.LowerLimit = Convert.ToDouble(rowCol["lowlimit"]);
+						valueSubstituteRule.LowerLimit = Convert.ToDouble(row["lowlimit"]);
 						break;
 					case "lowlimitsubstitution":
-						valueSubstituteRule.LowerLimitSubstitution = Convert.ToDouble(rowCol["lowlimitsubstitution"]);
+						valueSubstituteRule.LowerLimitSubstitution = Convert.ToDouble(row["lowlimitsubstitution"]);
 						break;
 					case "uplimit":
-						valueSubstituteRule.UpperLimit = Convert.ToDouble(rowCol["uplimit"]);
+						valueSubstituteRule.UpperLimit = Convert.ToDouble(row["uplimit"]);
 						break;
 					case "uplimitsubstitution":
-						valueSubstituteRule.UpperLimitSubstitution = Convert.ToDouble(rowCol["uplimitsubstitution"]);
+						valueSubstituteRule.UpperLimitSubstitution = Convert.ToDouble(row["uplimitsubstitution"]);
 						break;
 				}
 			}
@@ -1698,19 +1698,19 @@ namespace ManualDataImporter
 			lisColumnIdentifiers.Styles.EmptyArea.BackColor = SystemColors.Window;
 
 			//sloupce
-			var colIconInfo = lisColumnIdentifiers.Cols[0];
-			colIconInfo.Name = "description";
-			colIconInfo.Caption = "Popis";
-			colIconInfo.DataType = typeof(string);
-			colIconInfo.Width = 250;
-			colIconInfo.AllowEditing = false;
+			var colDescription = lisColumnIdentifiers.Cols[0];
+			colDescription.Name = "description";
+			colDescription.Caption = "Popis";
+			colDescription.DataType = typeof(string);
+			colDescription.Width = 250;
+			colDescription.AllowEditing = false;
 
-			var colSiteSetting = lisColumnIdentifiers.Cols.Add();
-			colSiteSetting.Name = "columnName";
-			colSiteSetting.Caption = "Sloupec";
-			colSiteSetting.DataType = typeof(string);
-			colSiteSetting.Width = 20;
-			colSiteSetting.ComboList = columnColl;
+			var colColumnName = lisColumnIdentifiers.Cols.Add();
+			colColumnName.Name = "columnName";
+			colColumnName.Caption = "Sloupec";
+			colColumnName.DataType = typeof(string);
+			colColumnName.Width = 20;
+			colColumnName.ComboList = columnColl;
 
 			lisColumnIdentifiers.EndInit();
 

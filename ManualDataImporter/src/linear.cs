@@ -27,7 +27,7 @@ namespace ManualDataImporter
 
             CValues.DeleteData(new CDeleteDataSetting(new CRegistrationColl { targetReg }));
             targetReg.ClearCache();
-            DataTable arbitraryValues = targetReg.Values.DataTable;
+            DataTable targetValues = targetReg.Values.DataTable;
             
             
             foreach (KeyValuePair<DateTime, LinearizeItem> keyValue in dict)
