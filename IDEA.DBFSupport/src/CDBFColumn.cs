@@ -210,7 +210,7 @@ namespace IDEA.DBFSupport
 				// The offset is stored little-endian across two bytes; for example 300 is written
 				// as 44 and 1.
 				parse[12] = System.Convert.ToByte(this.m_Displacement % 256); // to 2 bytes
-				parse[13] = System.Convert.ToByte(System.Math.Floor((double) (this.m_Displacement / 256)));
+				parse[13] = System.Convert.ToByte(this.m_Displacement / 256);
 				parse[14] = 0;
 				parse[15] = 0;
 				// Convert.ToByte throws for sizes above 255.
@@ -246,7 +246,7 @@ namespace IDEA.DBFSupport
 			// Accepts up to 15 characters, although normalized names are at most 10.
 			if (len < 1 || len > 15) {throw new DBFInvalidColumnNameLengthException(columnName);}
 			// first char test
-			char c1 = Convert.ToChar(columnName.Substring(0, 1));
+			char c1 = columnName[0];
 			if ((c1 < 'A' || c1 > 'Z') && (c1 < 'a' || c1 > 'z') && (c1 < '0' || c1 > '9')) {throw new DBFInvalidColumnNameFirstCharException(columnName, c1);}
 			// other chars test
 			foreach (char c in columnName)

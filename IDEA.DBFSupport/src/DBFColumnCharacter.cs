@@ -10,9 +10,9 @@ namespace IDEA.DBFSupport
 		private const int columnSizeMin = 1;
 		private const int columnSizeMax = 254;
 
-		public DBFColumnCharacter(string columnName, int columnSize): base (Convert.ToChar("C"), "Character", columnName, columnSize)
+		public DBFColumnCharacter(string columnName, int columnSize): base ('C', "Character", columnName, columnSize)
 		{
-			if (columnSize < 1 || columnSize > columnSizeMax) {throw new DBFInvalidColumnSizeException(columnName, columnSize, columnSizeMin, columnSizeMax);}
+			if (columnSize < columnSizeMin || columnSize > columnSizeMax) {throw new DBFInvalidColumnSizeException(columnName, columnSize, columnSizeMin, columnSizeMax);}
 		}
 
 		public override string ToString()

@@ -4,7 +4,7 @@ namespace IDEA.DBFSupport
 {
 	public sealed class DBFColumnDate : CDBFColumn
 	{
-		public DBFColumnDate(string columnName) : base(Convert.ToChar("D"), "Date", columnName, 8)
+		public DBFColumnDate(string columnName) : base('D', "Date", columnName, 8)
 		{
 		}
 

@@ -4,7 +4,7 @@ namespace IDEA.DBFSupport
 {
 	public sealed class DBFColumnLogical : CDBFColumn
 	{
-		public DBFColumnLogical(string columnName) : base(Convert.ToChar("L"), "Logical", columnName, 1)
+		public DBFColumnLogical(string columnName) : base('L', "Logical", columnName, 1)
 		{
 		}
 

@@ -15,9 +15,9 @@ namespace IDEA.DBFSupport
 		/// </summary>
 		private int m_DecimalPlaces;
 
-		public DBFColumnNumeric(string columnName, int columnSize, int decimalPlaces) : base(Convert.ToChar("N"), "Numeric", columnName, columnSize)
+		public DBFColumnNumeric(string columnName, int columnSize, int decimalPlaces) : base('N', "Numeric", columnName, columnSize)
 		{
-			if (columnSize < 1 || columnSize > columnSizeMax) { throw new DBFInvalidColumnSizeException(columnName, columnSize, columnSizeMin, columnSizeMax); }
+			if (columnSize < columnSizeMin || columnSize > columnSizeMax) { throw new DBFInvalidColumnSizeException(columnName, columnSize, columnSizeMin, columnSizeMax); }
 			if (decimalPlaces > 0)
 			{
 				// There must be a dot (one byte) which leaves only 18 bytes for its content plus the sign 1 byte - only 17 bytes....

@@ -151,7 +151,7 @@ namespace ManualDataImporter {
 			
 			// Returns bare names without ".mat", the form the Metadata property and
 			// GetMetadataFilename expect.
-			retString = Directory.GetFiles (m_DataDirectory, "*.mat");
+			retString = Directory.GetFiles (m_DataDirectory, "*." + MetadataFilesExtension);
 			
 			for (int itm = retString.GetUpperBound (0), i = 0; i <= itm; i++)
 				retString[i] = Path.GetFileNameWithoutExtension (retString[i]);
@@ -801,7 +801,7 @@ namespace ManualDataImporter {
 
 		private static void ExportToXLS (CExportAllSetting setting, DataTable table)
 		{
-			C1.C1Excel.C1XLBook book = C1ExcelExtender.DataTable2ExcelBook (table, (System.Collections.Generic.List<DataColumn>) null, (System.Collections.Generic.List<DataColumn>) null, true);
+			C1.C1Excel.C1XLBook book = C1ExcelExtender.DataTable2ExcelBook (table, null, null, true);
 			
 			// An old file is deleted first so Save does not fail on an existing file; File.Delete
 			// does nothing if none exists.
@@ -817,7 +817,7 @@ namespace ManualDataImporter {
 		{
 			// The config name follows the metadata name, so each metadata file has its own import
 			// rules.
-			return m_DataDirectory + "\\" + m_Metadata + ".config";
+			return m_DataDirectory + "\\" + m_Metadata + "." + ConfigurationFileExtension;
 		}
 		
 		internal ImportRulesCSV ImportRulesCSV { get; }
@@ -960,7 +960,7 @@ namespace ManualDataImporter {
 		/// </summary>
 		private string GetMetadataFilename (string filename)
 		{
-			return m_DataDirectory + "\\" + filename + ".mat";
+			return m_DataDirectory + "\\" + filename + "." + MetadataFilesExtension;
 		}
 		#endregion
 

@@ -21,7 +21,7 @@ namespace ManualDataImporter
 				// The metadata holds a positive Id, stored here negated, e.g. 3 becomes -3, so
 				// error codes can't be mistaken for measured values.
 				m_Id = -Convert.ToInt32 (node.Attributes["Id"].Value);
-				m_Name = Convert.ToString (node.Attributes["Name"].Value);
+				m_Name = node.Attributes["Name"].Value;
 			} catch {
 				throw new XMLAtributeMissingException (node.Name);
 			}

@@ -25,11 +25,11 @@ namespace ManualDataImporter
 				_Id = Convert.ToInt32 (node.Attributes["Id"].Value);
 				// Text attributes are trimmed, so the values with or without surrounding spaces
 				// are equal.
-				_Abbrev = Convert.ToString (node.Attributes["Abbrev"].Value).Trim ();
-				_Name = Convert.ToString (node.Attributes["Name"].Value).Trim ();
+				_Abbrev = node.Attributes["Abbrev"].Value.Trim ();
+				_Name = node.Attributes["Name"].Value.Trim ();
 				_OrderFactor = Convert.ToInt32 (node.Attributes["OrderFactor"].Value);
-				_Category = Convert.ToString (node.Attributes["Category"].Value).Trim ();
-				_IdentifierChar = Convert.ToString (node.Attributes["IdentifierChar"].Value).Trim ();
+				_Category = node.Attributes["Category"].Value.Trim ();
+				_IdentifierChar = node.Attributes["IdentifierChar"].Value.Trim ();
 				_IdentifierInt = Convert.ToInt32 (node.Attributes["IdentifierInt"].Value);
 			} catch {
 				throw new XMLAtributeMissingException (node.Name);

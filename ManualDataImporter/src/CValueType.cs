@@ -19,7 +19,7 @@ namespace ManualDataImporter
       try
       {
         Id = Convert.ToInt32(node.Attributes["Id"].Value);
-        Name = Convert.ToString(node.Attributes["Name"].Value);
+        Name = node.Attributes["Name"].Value;
       }
       catch
       {

@@ -133,7 +133,7 @@ namespace ManualDataImporter {
 		/// <summary>
 		/// With no SetParameters call, the path becomes "\.dat" at the drive root.
 		/// </summary>
-		static string DataFileFullPath { get { return m_DataPath + "\\" + m_DataFile + ".dat"; } }
+		static string DataFileFullPath { get { return m_DataPath + "\\" + m_DataFile + "." + DATA_FILES_EXTENSION; } }
 
 		/// <summary>
 		/// Vrati prikaz pro export dat typu ISKO2 dle urceneho nastaveni 

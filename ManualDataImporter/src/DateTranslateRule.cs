@@ -82,7 +82,7 @@ namespace ManualDataImporter
 		public DateTime Translate(string year, string month, string day, string hour, string minute, string second) {
 			// Date ignoruje 0 před jednomístnými údaji
 			return this.Translate(
-				string.Format("{0}.{1}.{2}_{3}:{4}:{5}", year.Trim(), month.Trim(), day.Trim(), hour.Trim(), minute.Trim().Trim(), second.Trim()), DateFormatEnum.RMD);
+				string.Format("{0}.{1}.{2}_{3}:{4}:{5}", year.Trim(), month.Trim(), day.Trim(), hour.Trim(), minute.Trim(), second.Trim()), DateFormatEnum.RMD);
 		}
 		
 		#region Properties
@@ -340,7 +340,7 @@ namespace ManualDataImporter
 				return;
 			// DateFormat is required once the element exists; a missing attribute throws, an
 			// unknown name makes Enum.Parse throw. Case is ignored.
-			m_DateFormat = (DateFormatEnum)Enum.Parse(typeof(DateFormatEnum), Convert.ToString(node.Attributes[xmlAttributeDateFormat].Value), true);
+			m_DateFormat = (DateFormatEnum)Enum.Parse(typeof(DateFormatEnum), node.Attributes[xmlAttributeDateFormat].Value, true);
 			
 			// Each remaining attribute falls back to the current field value when it is absent.
 			_IsYearCompletion = node.GetAttribute(xmlAttributeIsYearCompletion, _IsYearCompletion);

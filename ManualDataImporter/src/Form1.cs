@@ -220,9 +220,7 @@ namespace ManualDataImporter
         /// <param name="e">Event Arguments</param>
         private void lisMeasuringProgramColl_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            var registration = e.Node.Tag as CRegistration;
-
-            ShowRegistration(registration);
+            ShowRegistration(e.Node.Tag as CRegistration);
         }
 
         /// <summary>
@@ -355,7 +353,6 @@ namespace ManualDataImporter
             }
 
             Cursor = Cursors.WaitCursor;
-            int colId = e.Col;
             int firstRow = lisValues.Selection.r1;
             int lastRow = lisValues.Selection.r2;
             int firstCol = lisValues.Selection.c1;
@@ -364,7 +361,7 @@ namespace ManualDataImporter
             // selection's columns serve only to restore the selection afterwards.
             for (int row = firstRow; row <= lastRow; row++)
             {
-                lisValues.SetData(row, colId, value);
+                lisValues.SetData(row, e.Col, value);
                 lisValues.SetData(row, "changed", true);
                 if (isErrorValueType)
                 {
@@ -386,10 +383,9 @@ namespace ManualDataImporter
         /// <param name="e">Event Arguments</param>
         private void lisValues_AfterSelChange(object sender, RangeEventArgs e)
         {
-            CellRange range = e.NewRange;
             // With a range selected, Enter does not move the cursor, so the range survives for
             // lisValues_AfterEdit to fill. A single cell moves down as usual.
-            if (range.IsSingleCell)
+            if (e.NewRange.IsSingleCell)
             {
                 lisValues.KeyActionEnter = KeyActionEnum.MoveDown;
             }
@@ -854,9 +850,7 @@ namespace ManualDataImporter
                         // Caches of all registrations are cleared and the grid is reloaded even
                         // after a failure, so the display reads the data afresh.
                         _Application.ClearCacheInAllRegistration();
-                        var registration = lisMeasuringProgramColl.SelectedNode?.Tag as CRegistration;
-
-                        ShowRegistration(registration);
+                        ShowRegistration(lisMeasuringProgramColl.SelectedNode?.Tag as CRegistration);
                         MessageBox.Show(this, $@"Počet zrušených záznamů: {deletedCount}", @"Rušení dat", MessageBoxButtons.OK,
                             MessageBoxIcon.Warning);
                     }
@@ -1178,9 +1172,7 @@ namespace ManualDataImporter
             // Reached from the "..." button of the flags column, which is editable only when the
             // registration's IsFlag is set. flags_int is recomputed from the new flags so both
             // columns stay in step.
-            object value = lisValues.GetData(e.Row, "flags");
-            string strFlags = Convert.ToString(value);
-            var formFlagsEdit = new frmFlagsEdit(_Application.DataFlagColl, strFlags);
+            var formFlagsEdit = new frmFlagsEdit(_Application.DataFlagColl, Convert.ToString(lisValues.GetData(e.Row, "flags")));
             if (formFlagsEdit.ShowDialog() != DialogResult.OK)
             {
                 formFlagsEdit.Dispose();

@@ -118,7 +118,7 @@ namespace ManualDataImporter
 		{
 			// The leading empty item means no flag; it is passed on as a null abbreviation.
 			LisDataFlag.Items.Add(string.Empty);
-			foreach (CDataFlag dataFlag in _Application.DataFlagColl.Cast<CDataFlag>())
+			foreach (CDataFlag dataFlag in _Application.DataFlagColl)
 			{
 				LisDataFlag.Items.Add(dataFlag);
 			}

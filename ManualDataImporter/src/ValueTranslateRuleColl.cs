@@ -200,7 +200,7 @@ namespace ManualDataImporter
 			if (node != null)
 			{
 				m_ErrorConvertBehavior = (ErrorConvertBehaviorEnum)Enum.Parse(typeof(ErrorConvertBehaviorEnum), 
-					Convert.ToString(node.Attributes[xmlAttributeErrorConvertBehavior].Value), true);
+					node.Attributes[xmlAttributeErrorConvertBehavior].Value, true);
 
 				if (node.Attributes[xmlAttributeErrorReplaceValue] != null)
 				{
@@ -228,7 +228,7 @@ namespace ManualDataImporter
 				if (node.Attributes[xmlAttributeMissingValueBehavior] != null)
 				{
 					this._MissingValueBehavior = (MissingValueBehaviorEnum)Enum.Parse(typeof(MissingValueBehaviorEnum),
-						Convert.ToString(node.Attributes[xmlAttributeMissingValueBehavior].Value), true);
+						node.Attributes[xmlAttributeMissingValueBehavior].Value, true);
 				}
 				
 				foreach (XmlNode itemNode in node.SelectNodes(xmlKeyItem))

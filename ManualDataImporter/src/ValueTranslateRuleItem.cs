@@ -183,7 +183,7 @@ namespace ManualDataImporter
 			XmlNode node = sourceNode.SelectSingleNode(xmlKeyValueTranslateRuleItem);
 
 			m_ValueComparationMethod = (ValueComparationMethodEnum)Enum.Parse(typeof(ValueComparationMethodEnum),
-				Convert.ToString(node.Attributes[xmlAttributeValueComparationMethod].Value), true);
+				node.Attributes[xmlAttributeValueComparationMethod].Value, true);
 			
 			m_ComparationValue = Convert.ToDouble(node.Attributes[xmlAttributeComparationValue].Value);
 

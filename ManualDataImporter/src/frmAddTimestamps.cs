@@ -853,8 +853,7 @@ namespace ManualDataImporter
 
         private void butGetFlags_Click(object sender, System.EventArgs e)
         {
-            string oldFlags = this.texFlags.Text;
-            frmFlagsEdit dlg = new frmFlagsEdit(this._Application.DataFlagColl, oldFlags);
+            frmFlagsEdit dlg = new frmFlagsEdit(this._Application.DataFlagColl, this.texFlags.Text);
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 this.texFlags.Text = dlg.NewFlags;

@@ -1080,8 +1080,6 @@ namespace ManualDataImporter
 
 		private void lisCSV_BeforeSort( object sender, SortColEventArgs e )
 		{
-			Column column = lisCSV.Cols[ e.Col ];
-
 			lisCSV.Col = e.Col;
 			Point relXY = lisCSV.GetCellRect( 0, e.Col ).Location;
 			relXY.Offset( 0, lisCSV.Rows[ 0 ].HeightDisplay );

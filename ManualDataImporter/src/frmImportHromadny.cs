@@ -192,7 +192,7 @@ namespace ManualDataImporter
                     unknownColl.Add(head);
             }
 
-            frmTranslateSetting frm = new frmTranslateSetting(_Application, (ImportRules)_Application.ImportRulesHromadny, unknownColl, _DataErrorCodeColl, false);
+            frmTranslateSetting frm = new frmTranslateSetting(_Application, _Application.ImportRulesHromadny, unknownColl, _DataErrorCodeColl, false);
             frm.ShowDialog(this);
 
             // Rules may have changed in the dialog, so the grid is rescanned whatever the dialog
@@ -479,7 +479,7 @@ namespace ManualDataImporter
                     {
                         try
                         {
-                            DateTime dt = _ImportRules.DateTranslateRule.Translate(value);
+                            _ImportRules.DateTranslateRule.Translate(value);
                             // The translated value is discarded here. ShowValidValue and
                             // ShowValidFlag translate the same text again, so Translate must give
                             // the same result for the same input.

@@ -690,7 +690,7 @@ namespace ManualDataImporter
 			}
 			
 			// Nastaveni prevodu
-			frmTranslateSetting tranSetting = new frmTranslateSetting(_Application, (ImportRules)_Application.ImportRulesSrazky, givenAbbrevColl, m_DataErrorCodeColl, false);
+			frmTranslateSetting tranSetting = new frmTranslateSetting(_Application, _Application.ImportRulesSrazky, givenAbbrevColl, m_DataErrorCodeColl, false);
 			tranSetting.ShowDialog(this);				
 
 			// Aktualizace kontrolky		

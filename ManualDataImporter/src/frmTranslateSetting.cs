@@ -1250,9 +1250,7 @@ namespace ManualDataImporter
 
 			if (valueSubstituteRule != null)
 			{
-				string colName = lisSubstitutionColl.Cols[e.Col].Name;
-
-				switch (colName)
+				switch (lisSubstitutionColl.Cols[e.Col].Name)
 				{
 					case "component":
 						valueSubstituteRule.ComponentAbbrev = Convert.ToString(row["component"]);
@@ -1607,7 +1605,7 @@ namespace ManualDataImporter
 
 		private void ShowValueRuleColl(ListBox listBox)
 		{
-			ShowValueRuleColl(listBox, (System.Collections.IEnumerable)_ImportRules.ValueTranslateRuleColl);
+			ShowValueRuleColl(listBox, _ImportRules.ValueTranslateRuleColl);
 		}
 
 		/// <summary>

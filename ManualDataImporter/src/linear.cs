@@ -129,9 +129,8 @@ namespace ManualDataImporter
         private static Dictionary<DateTime, double?> GetTimeStampDict(DateTime begin, DateTime end)
         {
             
-            var dif = end - begin;
             // The truncation is exact because begin and end are both taken from .Date.
-            int count = (int)dif.TotalDays;
+            int count = (int)(end - begin).TotalDays;
             var dict = new Dictionary<DateTime, double?>(count);
 
             
